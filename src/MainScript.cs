@@ -1,9 +1,6 @@
 using UnityEngine;
-using UnityEngine.UI;
-using Utilities.Random;
 using System;
 using SA.Common.Pattern;
-using Subro.UGUI.ScreenMask;
 using UnityEngine.SceneManagement;
 
 /// <summary>

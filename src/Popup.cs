@@ -92,7 +92,7 @@ public class Popup : EventManagerSingleTone<Popup>
     /************** Function Info **************
 	 팝업창 오픈
 	**********************************************/
-    public void OpenPopUP(string objName, string text, CALLBACK callback, object caller, bool twoBtn = false)
+    public void OpenPopUP(string objName, string text = null, CALLBACK callback = null, object caller = null, bool twoBtn = false)
     {
 		 checkGameobject = checkGameObject(objName);
 

@@ -1,0 +1,94 @@
+// Stand-in for the NGUI widget kit's EventDelegate: a target and a method name, with parameters
+// sized to the method.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+
+public class EventDelegate
+{
+	public class Parameter
+	{
+		public UnityEngine.Object obj;
+		public string field;
+		public Type expectedType = typeof(void);
+		object mValue;
+		public Parameter() { }
+		public Parameter(UnityEngine.Object obj, string field) { this.obj = obj; this.field = field; }
+		public object value { get { return mValue ?? obj; } set { mValue = value; } }
+	}
+
+	public delegate void Callback();
+
+	MonoBehaviour mTarget;
+	string mMethodName;
+	MethodInfo mMethod;
+	Callback mCallback;
+	public Parameter[] parameters;
+	public bool oneShot;
+
+	public EventDelegate() { }
+	public EventDelegate(Callback call) { mCallback = call; }
+	public EventDelegate(MonoBehaviour target, string methodName) { Set(target, methodName); }
+
+	public MonoBehaviour target { get { return mTarget; } set { Set(value, mMethodName); } }
+	public string methodName { get { return mMethodName; } set { Set(mTarget, value); } }
+	public bool isValid { get { return mCallback != null || (mTarget != null && mMethod != null); } }
+
+	public void Set(MonoBehaviour target, string methodName)
+	{
+		mTarget = target;
+		mMethodName = methodName;
+		mMethod = null;
+		for (Type t = target?.GetType(); t != null && mMethod == null && methodName != null; t = t.BaseType)
+			mMethod = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
+				.FirstOrDefault(m => m.Name == methodName);
+		int count = mMethod == null ? 0 : mMethod.GetParameters().Length;
+		parameters = new Parameter[count];
+		for (int i = 0; i < count; i++) parameters[i] = new Parameter();
+	}
+
+	public bool Execute()
+	{
+		if (mCallback != null) { mCallback(); return true; }
+		if (mTarget == null || mMethod == null) return false;
+		object[] args = parameters.Select(p => p?.value).ToArray();
+		try { mMethod.Invoke(mTarget, args.Length == 0 ? null : args); }
+		catch (TargetInvocationException e) { System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw(); }
+		return true;
+	}
+
+	public static void Execute(List<EventDelegate> list)
+	{
+		if (list == null) return;
+		foreach (EventDelegate del in list.ToArray())
+		{
+			if (del == null) continue;
+			del.Execute();
+			if (del.oneShot) list.Remove(del);
+		}
+	}
+
+	public override bool Equals(object obj)
+	{
+		EventDelegate other = obj as EventDelegate;
+		if (other == null) return false;
+		if (mCallback != null) return mCallback == other.mCallback;
+		return ReferenceEquals(mTarget, other.mTarget) && mMethodName == other.mMethodName;
+	}
+	public override int GetHashCode() { return mMethodName == null ? 0 : mMethodName.GetHashCode(); }
+
+	public static EventDelegate Add(List<EventDelegate> list, EventDelegate ev) { return Add(list, ev, ev.oneShot); }
+	public static EventDelegate Add(List<EventDelegate> list, EventDelegate ev, bool oneShot)
+	{
+		foreach (EventDelegate del in list)
+			if (del != null && del.Equals(ev)) return del;
+		ev.oneShot = oneShot;
+		list.Add(ev);
+		return ev;
+	}
+	public static EventDelegate Add(List<EventDelegate> list, Callback callback) { return Add(list, new EventDelegate(callback), false); }
+	public static void Set(List<EventDelegate> list, EventDelegate ev) { list.Clear(); list.Add(ev); }
+	public static bool Remove(List<EventDelegate> list, EventDelegate ev) { return list.Remove(ev); }
+}
