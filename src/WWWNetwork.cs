@@ -30,7 +30,7 @@ public class WWWNetwork : ClassSingleton<WWWNetwork>
         disconnect_db = 30001
     }
 
-    private static readonly string ServerURL = System.Environment.GetEnvironmentVariable("GAME_SERVER_URL") ?? "http://billing.server.example/";
+    private static string ServerURL { get { return System.Environment.GetEnvironmentVariable("GAME_SERVER_URL") ?? "http://billing.server.example/"; } }
     public int MsgCode;
     public string Msg;
     public static bool networkFlag = true;

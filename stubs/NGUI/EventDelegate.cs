@@ -16,7 +16,18 @@ public class EventDelegate
 		object mValue;
 		public Parameter() { }
 		public Parameter(UnityEngine.Object obj, string field) { this.obj = obj; this.field = field; }
-		public object value { get { return mValue ?? obj; } set { mValue = value; } }
+		// With a field name, the value is read from that field or property of obj.
+		public object value
+		{
+			get
+			{
+				if (mValue != null || obj == null || string.IsNullOrEmpty(this.field)) return mValue ?? obj;
+				Type type = obj.GetType();
+				PropertyInfo property = type.GetProperty(this.field);
+				return property != null ? property.GetValue(obj) : type.GetField(this.field)?.GetValue(obj);
+			}
+			set { mValue = value; }
+		}
 	}
 
 	public delegate void Callback();

@@ -15,6 +15,7 @@ public sealed class GameServer : IDisposable
 	public string BundleFolder { get; set; } = Path.Combine(AppContext.BaseDirectory, "Bundles");
 	// What the next GetServerTimer replies carry as msgcode (10000 is success).
 	public string MsgCode { get; set; } = "10000";
+	public int TimeRequests { get; private set; }
 
 	public GameServer()
 	{
@@ -47,6 +48,7 @@ public sealed class GameServer : IDisposable
 		byte[] body;
 		if (path == "GetServerTimer")
 		{
+			TimeRequests++;
 			string json = "{\"Item\":[{\"msgcode\":\"" + MsgCode + "\",\"msg\":\"" + (MsgCode == "10000" ? "success" : "error")
 				+ "\",\"servertime\":\"" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "\"}]}";
 			body = Encoding.UTF8.GetBytes(json);
