@@ -44,7 +44,9 @@ public class UI2DSprite : UIWidget
 public class UIButton : MonoBehaviour
 {
 	public static UIButton current;
-	public bool isEnabled = true;
+	bool mIsEnabled = true;
+	// A disabled button component takes no clicks either.
+	public bool isEnabled { get { return enabled && mIsEnabled; } set { mIsEnabled = value; } }
 	public string normalSprite = string.Empty;
 	public List<EventDelegate> onClick = new List<EventDelegate>();
 
