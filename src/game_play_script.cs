@@ -895,6 +895,7 @@ public class game_play_script : MonoSingleton<game_play_script>
 			if(skipFlag)
 			{
 				storyEnd();
+				return;
 			}
 			
 			// Skip moves index forward once per entry, counting from the start of the list, up to

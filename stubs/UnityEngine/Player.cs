@@ -82,6 +82,20 @@ namespace UnityEngine
 
 		public static bool HasQuit { get; internal set; }
 
+		// As in the engine, an exception thrown by a script during a frame is logged and the frame
+		// goes on; the host can read what was thrown here.
+		public static readonly List<Exception> Errors = new List<Exception>();
+
+		static void Guard(Action action)
+		{
+			try { action(); }
+			catch (Exception e)
+			{
+				Errors.Add(e);
+				Debug.LogError(e);
+			}
+		}
+
 		public static void AddScene(string name, Action<GameObject> fill) { sceneContents[name] = fill; }
 		internal static void FillScene(string name, GameObject root)
 		{
@@ -118,10 +132,10 @@ namespace UnityEngine
 				{
 					if (m.started || !m.enabled || m.destroyed || !m.gameObject.activeInHierarchy) continue;
 					m.started = true;
-					Messages.Send(m, "Start", null);
+					Guard(() => Messages.Send(m, "Start", null));
 				}
 				foreach (MonoBehaviour m in Live())
-					if (m.started && m.enabled && !m.destroyed && m.gameObject.activeInHierarchy) Messages.Send(m, "Update", null);
+					if (m.started && m.enabled && !m.destroyed && m.gameObject.activeInHierarchy) Guard(() => Messages.Send(m, "Update", null));
 
 				foreach (MonoBehaviour m in Live())
 				{
@@ -129,20 +143,20 @@ namespace UnityEngine
 					{
 						if (Time.time < inv.due || !m.invokes.Contains(inv)) continue;
 						if (inv.rate < 0) m.invokes.Remove(inv); else inv.due += Math.Max(inv.rate, 0.0001f);
-						Messages.Send(m, inv.method, null);
+						Guard(() => Messages.Send(m, inv.method, null));
 					}
 				}
 
 				foreach (AsyncOperation op in pending.ToArray())
 				{
 					pending.Remove(op);
-					op.complete?.Invoke();
+					if (op.complete != null) Guard(op.complete);
 					op.isDone = true;
 				}
 
 				ResumeCoroutines(false);
 				foreach (MonoBehaviour m in Live())
-					if (m.started && m.enabled && !m.destroyed && m.gameObject.activeInHierarchy) Messages.Send(m, "LateUpdate", null);
+					if (m.started && m.enabled && !m.destroyed && m.gameObject.activeInHierarchy) Guard(() => Messages.Send(m, "LateUpdate", null));
 				ResumeCoroutines(true);
 			}
 			finally { inStep = false; }
@@ -152,7 +166,7 @@ namespace UnityEngine
 		{
 			foreach (MonoBehaviour m in Live())
 				foreach (Coroutine co in m.coroutines.ToArray())
-					if (co.Ready(endPhase)) co.MoveNext();
+					if (co.Ready(endPhase)) Guard(co.MoveNext);
 		}
 
 		public static void Run(float seconds)
@@ -183,6 +197,7 @@ namespace UnityEngine
 			Time.time = 0f;
 			Time.frameCount = 0;
 			HasQuit = false;
+			Errors.Clear();
 			Application.openedUrls.Clear();
 			PlayerPrefs.Drop();
 		}
