@@ -53,7 +53,9 @@ public class Main : MonoSingleton<Main>
 		Day7OfferwallAds.Event_OfferwallSuccess += OfferwallSuccess;
 		Day7VideoAdManager.Instance.Day7VideoAdFinished += Event_VideoAdFinished;
 		TimeEventManager.Instance.OnHasEvent += TimeEventReward;
-
+		if (TwitterManager.Instance != null) {
+			TwitterManager.Instance.OnTwitterPostSuccess += OnTwitterPost;
+		}
 	}
 
 	void OnDisable()
@@ -62,6 +64,9 @@ public class Main : MonoSingleton<Main>
 		Day7OfferwallAds.Event_OfferwallSuccess -= OfferwallSuccess;
 		Day7VideoAdManager.Instance.Day7VideoAdFinished -= Event_VideoAdFinished;
 		TimeEventManager.Instance.OnHasEvent -= TimeEventReward;
+		if (TwitterManager.Instance != null) {
+			TwitterManager.Instance.OnTwitterPostSuccess -= OnTwitterPost;
+		}
 	}
 	
 	// Use this for initialization
