@@ -217,11 +217,17 @@ namespace UnityEngine
 
 		internal void DestroyTree()
 		{
-			if (activeInHierarchy) Deactivated();
-			MarkDestroyed();
-			if (transform.parent != null) transform.parent.children.Remove(transform);
+			try
+			{
+				if (activeInHierarchy) Deactivated();
+			}
+			finally
+			{
+				MarkDestroyed();
+				if (transform.parent != null) transform.parent.children.Remove(transform);
+			}
 		}
-		void MarkDestroyed()
+		internal void MarkDestroyed()
 		{
 			foreach (Transform child in transform.children.ToArray()) child.gameObject.MarkDestroyed();
 			foreach (Component c in components) { c.destroyed = true; if (c is MonoBehaviour m) m.StopAllCoroutines(); }
