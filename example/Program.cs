@@ -34,7 +34,7 @@ public static class Program
 
 			foreach (string file in System.IO.Directory.GetFiles(Application.persistentDataPath))
 				Console.WriteLine("Data file: " + file);
-			Console.WriteLine("Scene: " + game.cur_scene);
+			Console.WriteLine("Scene: " + game.cur_scene + (GameObject.Find(game.cur_scene.ToString()) != null ? " (loaded)" : ""));
 		}
 		return 0;
 	}

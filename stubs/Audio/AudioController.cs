@@ -66,8 +66,6 @@ public static class AudioController
 		return null;
 	}
 
-	public static bool IsPlaying(string name) { return playing.Contains(name); }
-
 	public static void Play(string name)
 	{
 		if (GetAudioItem(name) == null) { Debug.LogWarning("Audio item not found: " + name); return; }

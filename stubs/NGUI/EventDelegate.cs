@@ -30,24 +30,14 @@ public class EventDelegate
 		}
 	}
 
-	public delegate void Callback();
-
 	MonoBehaviour mTarget;
 	string mMethodName;
 	MethodInfo mMethod;
-	Callback mCallback;
 	public Parameter[] parameters;
-	public bool oneShot;
 
-	public EventDelegate() { }
-	public EventDelegate(Callback call) { mCallback = call; }
 	public EventDelegate(MonoBehaviour target, string methodName) { Set(target, methodName); }
 
-	public MonoBehaviour target { get { return mTarget; } set { Set(value, mMethodName); } }
-	public string methodName { get { return mMethodName; } set { Set(mTarget, value); } }
-	public bool isValid { get { return mCallback != null || (mTarget != null && mMethod != null); } }
-
-	public void Set(MonoBehaviour target, string methodName)
+	void Set(MonoBehaviour target, string methodName)
 	{
 		mTarget = target;
 		mMethodName = methodName;
@@ -62,7 +52,6 @@ public class EventDelegate
 
 	public bool Execute()
 	{
-		if (mCallback != null) { mCallback(); return true; }
 		if (mTarget == null || mMethod == null) return false;
 		object[] args = parameters.Select(p => p?.value).ToArray();
 		try { mMethod.Invoke(mTarget, args.Length == 0 ? null : args); }
@@ -75,9 +64,7 @@ public class EventDelegate
 		if (list == null) return;
 		foreach (EventDelegate del in list.ToArray())
 		{
-			if (del == null) continue;
-			del.Execute();
-			if (del.oneShot) list.Remove(del);
+			if (del != null) del.Execute();
 		}
 	}
 
@@ -85,21 +72,16 @@ public class EventDelegate
 	{
 		EventDelegate other = obj as EventDelegate;
 		if (other == null) return false;
-		if (mCallback != null) return mCallback == other.mCallback;
 		return ReferenceEquals(mTarget, other.mTarget) && mMethodName == other.mMethodName;
 	}
 	public override int GetHashCode() { return mMethodName == null ? 0 : mMethodName.GetHashCode(); }
 
-	public static EventDelegate Add(List<EventDelegate> list, EventDelegate ev) { return Add(list, ev, ev.oneShot); }
-	public static EventDelegate Add(List<EventDelegate> list, EventDelegate ev, bool oneShot)
+	// A delegate to the same target and method is added once.
+	public static EventDelegate Add(List<EventDelegate> list, EventDelegate ev)
 	{
 		foreach (EventDelegate del in list)
 			if (del != null && del.Equals(ev)) return del;
-		ev.oneShot = oneShot;
 		list.Add(ev);
 		return ev;
 	}
-	public static EventDelegate Add(List<EventDelegate> list, Callback callback) { return Add(list, new EventDelegate(callback), false); }
-	public static void Set(List<EventDelegate> list, EventDelegate ev) { list.Clear(); list.Add(ev); }
-	public static bool Remove(List<EventDelegate> list, EventDelegate ev) { return list.Remove(ev); }
 }

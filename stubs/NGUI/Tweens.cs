@@ -18,9 +18,6 @@ public abstract class UITweener : MonoBehaviour
 	bool mStarted;
 	float mStartTime;
 
-	public float tweenFactor { get { return mFactor; } set { mFactor = Mathf.Clamp01(value); Sample(mFactor, false); } }
-	public float direction { get { return mDirection; } }
-
 	protected virtual void Update()
 	{
 		float now = ignoreTimeScale ? Time.realtimeSinceStartup : Time.time;
@@ -52,7 +49,6 @@ public abstract class UITweener : MonoBehaviour
 		Sample(mFactor, false);
 	}
 	public void PlayForward() { Play(true); }
-	public void PlayReverse() { Play(false); }
 	public void Play(bool forward)
 	{
 		mDirection = forward ? 1f : -1f;
@@ -94,34 +90,33 @@ public class TweenAlpha : UITweener
 	}
 }
 
-public class TweenScale : UITweener
+// The tweens that move a Vector3 of the transform between from and to.
+public abstract class Vector3Tween : UITweener
 {
-	public Vector3 from = Vector3.one;
-	public Vector3 to = Vector3.one;
-	public Vector3 value { get { return transform.localScale; } set { transform.localScale = value; } }
+	public Vector3 from;
+	public Vector3 to;
+	public abstract Vector3 value { get; set; }
 	protected override void OnUpdate(float factor, bool isFinished) { value = Vector3.Lerp(from, to, factor); }
-	public static TweenScale Begin(GameObject go, float duration, Vector3 scale)
+	protected static T BeginTo<T>(GameObject go, float duration, Vector3 target) where T : Vector3Tween
 	{
-		TweenScale comp = Begin<TweenScale>(go, duration);
+		T comp = Begin<T>(go, duration);
 		comp.from = comp.value;
-		comp.to = scale;
+		comp.to = target;
 		return comp;
 	}
 }
 
-public class TweenPosition : UITweener
+public class TweenScale : Vector3Tween
 {
-	public Vector3 from;
-	public Vector3 to;
-	public Vector3 value { get { return transform.localPosition; } set { transform.localPosition = value; } }
-	protected override void OnUpdate(float factor, bool isFinished) { value = Vector3.Lerp(from, to, factor); }
-	public static TweenPosition Begin(GameObject go, float duration, Vector3 pos)
-	{
-		TweenPosition comp = Begin<TweenPosition>(go, duration);
-		comp.from = comp.value;
-		comp.to = pos;
-		return comp;
-	}
+	public TweenScale() { from = Vector3.one; to = Vector3.one; }
+	public override Vector3 value { get { return transform.localScale; } set { transform.localScale = value; } }
+	public static TweenScale Begin(GameObject go, float duration, Vector3 scale) { return BeginTo<TweenScale>(go, duration, scale); }
+}
+
+public class TweenPosition : Vector3Tween
+{
+	public override Vector3 value { get { return transform.localPosition; } set { transform.localPosition = value; } }
+	public static TweenPosition Begin(GameObject go, float duration, Vector3 pos) { return BeginTo<TweenPosition>(go, duration, pos); }
 }
 
 public class TweenColor : UITweener
@@ -144,17 +139,8 @@ public class TweenColor : UITweener
 	}
 }
 
-public class TweenRotation : UITweener
+public class TweenRotation : Vector3Tween
 {
-	public Vector3 from;
-	public Vector3 to;
-	public Vector3 value { get { return transform.localEulerAngles; } set { transform.localEulerAngles = value; } }
-	protected override void OnUpdate(float factor, bool isFinished) { value = Vector3.Lerp(from, to, factor); }
-	public static TweenRotation Begin(GameObject go, float duration, Vector3 angles)
-	{
-		TweenRotation comp = Begin<TweenRotation>(go, duration);
-		comp.from = comp.value;
-		comp.to = angles;
-		return comp;
-	}
+	public override Vector3 value { get { return transform.localEulerAngles; } set { transform.localEulerAngles = value; } }
+	public static TweenRotation Begin(GameObject go, float duration, Vector3 angles) { return BeginTo<TweenRotation>(go, duration, angles); }
 }

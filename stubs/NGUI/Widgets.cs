@@ -11,9 +11,6 @@ public abstract class UIRect : MonoBehaviour
 public class UIWidget : UIRect
 {
 	public Color color = Color.white;
-	public int width = 100;
-	public int height = 100;
-	public int depth;
 	public override float alpha { get { return color.a; } set { color.a = value; } }
 	public virtual void MakePixelPerfect() { }
 }
@@ -23,17 +20,12 @@ public class UILabel : UIWidget
 	public string text = string.Empty;
 }
 
-public class UIAtlas : MonoBehaviour
-{
-	public List<string> spriteList = new List<string>();
-}
+public class UIAtlas : MonoBehaviour { }
 
 public class UISprite : UIWidget
 {
 	public string spriteName = string.Empty;
 	public UIAtlas atlas;
-	public bool pixelPerfect { get; private set; }
-	public override void MakePixelPerfect() { pixelPerfect = true; }
 }
 
 public class UI2DSprite : UIWidget
@@ -43,7 +35,6 @@ public class UI2DSprite : UIWidget
 
 public class UIButton : MonoBehaviour
 {
-	public static UIButton current;
 	bool mIsEnabled = true;
 	// A disabled button component takes no clicks either.
 	public bool isEnabled { get { return enabled && mIsEnabled; } set { mIsEnabled = value; } }
@@ -52,16 +43,12 @@ public class UIButton : MonoBehaviour
 
 	void OnClick()
 	{
-		if (!isEnabled) return;
-		current = this;
-		EventDelegate.Execute(onClick);
-		current = null;
+		if (isEnabled) EventDelegate.Execute(onClick);
 	}
 }
 
 public class UIToggle : MonoBehaviour
 {
-	public static UIToggle current;
 	public List<EventDelegate> onChange = new List<EventDelegate>();
 	bool mValue;
 	public bool value
@@ -71,9 +58,7 @@ public class UIToggle : MonoBehaviour
 		{
 			if (mValue == value) return;
 			mValue = value;
-			current = this;
 			EventDelegate.Execute(onChange);
-			current = null;
 		}
 	}
 	void OnClick() { value = !value; }
@@ -81,7 +66,6 @@ public class UIToggle : MonoBehaviour
 
 public class UISlider : MonoBehaviour
 {
-	public static UISlider current;
 	public List<EventDelegate> onChange = new List<EventDelegate>();
 	float mValue = 1f;
 	public float value
@@ -92,36 +76,16 @@ public class UISlider : MonoBehaviour
 			float v = Mathf.Clamp01(value);
 			if (mValue == v) return;
 			mValue = v;
-			current = this;
 			EventDelegate.Execute(onChange);
-			current = null;
 		}
 	}
 }
 
-public class UIGrid : MonoBehaviour
-{
-	public float cellHeight = 100f;
-	public bool repositionNow;
-	// Lays the active children out top to bottom, one cell apart.
-	public void Reposition()
-	{
-		int i = 0;
-		foreach (Transform child in transform)
-			if (child.gameObject.activeSelf) child.localPosition = new Vector3(0, -cellHeight * i++, 0);
-		repositionNow = false;
-	}
-}
+public class UIGrid : MonoBehaviour { }
 
 public class UIPanel : UIRect
 {
 	public Vector2 clipOffset;
-	public int depth;
-}
-
-public class UIScrollView : MonoBehaviour
-{
-	public void ResetPosition() { }
 }
 
 public static class UICamera

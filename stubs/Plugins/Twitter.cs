@@ -47,7 +47,6 @@ namespace TwitterKit.Unity
 	public class TwitterSession
 	{
 		public long id;
-		public string userName;
 	}
 
 	public class ApiError

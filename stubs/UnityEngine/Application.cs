@@ -7,8 +7,7 @@ using System.IO;
 namespace UnityEngine
 {
 	public enum SystemLanguage { Korean, English, Japanese, Unknown }
-	public enum KeyCode { None, Escape, Backspace, Return, Space }
-	public enum RuntimePlatform { Android, IPhonePlayer, WindowsEditor, LinuxPlayer }
+	public enum KeyCode { None, Escape, Backspace }
 
 	public static class Application
 	{
@@ -26,12 +25,9 @@ namespace UnityEngine
 				return path;
 			}
 		}
-		public static string dataPath { get { return AppContext.BaseDirectory; } }
 		public static SystemLanguage systemLanguage = SystemLanguage.Korean;
 		public static int targetFrameRate = -1;
 		public static bool runInBackground;
-		public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
-		public static bool isEditor { get { return false; } }
 
 		public static void OpenURL(string url)
 		{
@@ -65,7 +61,6 @@ namespace UnityEngine
 	public static class SleepTimeout
 	{
 		public const int NeverSleep = -1;
-		public const int SystemSetting = -2;
 	}
 
 	public static class QualitySettings
@@ -81,8 +76,8 @@ namespace UnityEngine
 
 	public static class GUIUtility
 	{
-		public static Vector2 lastPivotScale = Vector2.one;
-		public static void ScaleAroundPivot(Vector2 scale, Vector2 pivotPoint) { lastPivotScale = scale; }
+		// Nothing is drawn, so there is no GUI matrix to scale.
+		public static void ScaleAroundPivot(Vector2 scale, Vector2 pivotPoint) { }
 	}
 
 	[AttributeUsage(AttributeTargets.Field)]

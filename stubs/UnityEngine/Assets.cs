@@ -29,20 +29,14 @@ namespace UnityEngine
 		public void ReadPixels(Rect source, int destX, int destY) { }
 		public void Apply() { }
 		public byte[] EncodeToPNG() { return new byte[0]; }
-		public byte[] EncodeToJPG() { return new byte[0]; }
 	}
 
 	public class Sprite : Object
 	{
 		public Texture2D texture;
-		public Rect rect;
-		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
-		{
-			return new Sprite { texture = texture, rect = rect, name = texture.name };
-		}
 		internal static Sprite Blank(string name)
 		{
-			return new Sprite { name = name, texture = new Texture2D(1, 1) { name = name }, rect = new Rect(0, 0, 1, 1) };
+			return new Sprite { name = name, texture = new Texture2D(1, 1) { name = name } };
 		}
 	}
 
@@ -74,7 +68,6 @@ namespace UnityEngine
 			return file == null ? null : LoadFile(file);
 		}
 		public static T Load<T>(string path) where T : Object { return Load(path) as T; }
-		public static Object Load(string path, Type type) { return Load(path); }
 
 		public static Object[] LoadAll(string path)
 		{
@@ -94,7 +87,6 @@ namespace UnityEngine
 			names = text.Split('\n').Select(l => l.Trim()).Where(l => l.Length > 0).ToArray();
 		}
 		public string[] GetAllAssetNames() { return (string[])names.Clone(); }
-		public bool Contains(string name) { return names.Contains(name); }
 		public Object LoadAsset(string name, Type type)
 		{
 			if (!names.Contains(name)) return null;
@@ -103,7 +95,6 @@ namespace UnityEngine
 			if (type == typeof(Texture2D)) return new Texture2D(1, 1) { name = shortName };
 			return Sprite.Blank(shortName);
 		}
-		public T LoadAsset<T>(string name) where T : Object { return LoadAsset(name, typeof(T)) as T; }
 		public void Unload(bool unloadAllLoadedObjects) { destroyed = true; }
 	}
 
@@ -117,10 +108,5 @@ namespace UnityEngine
 			return Path.Combine(Folder, key + "_" + version);
 		}
 		public static bool IsVersionCached(string url, int version) { return File.Exists(FileFor(url, version)); }
-		public static bool CleanCache()
-		{
-			if (Directory.Exists(Folder)) Directory.Delete(Folder, true);
-			return true;
-		}
 	}
 }

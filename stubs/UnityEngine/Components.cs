@@ -15,7 +15,6 @@ namespace UnityEngine
 	{
 		public string name;
 		public float time;
-		public float speed = 1f;
 	}
 
 	public class Animation : Behaviour
@@ -35,8 +34,6 @@ namespace UnityEngine
 			lastPlayed = name;
 			return true;
 		}
-		public bool Play() { return true; }
-		public bool IsPlaying(string name) { return lastPlayed == name; }
 	}
 
 	public class Collider2D : Behaviour { }

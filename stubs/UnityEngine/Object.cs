@@ -9,14 +9,12 @@ using System.Reflection;
 namespace UnityEngine
 {
 	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
-	public enum HideFlags { None }
 
 	public class Object
 	{
 		internal bool destroyed;
 		string mName = string.Empty;
 		public virtual string name { get { return mName; } set { mName = value; } }
-		public HideFlags hideFlags;
 
 		public override string ToString() { return name; }
 
@@ -41,8 +39,6 @@ namespace UnityEngine
 			else if (obj is Component c) c.gameObject.RemoveComponent(c);
 			else obj.destroyed = true;
 		}
-		public static void DestroyImmediate(Object obj) { Destroy(obj); }
-		public static void DontDestroyOnLoad(Object obj) { }
 
 		public static Object FindObjectOfType(Type type)
 		{
@@ -77,7 +73,6 @@ namespace UnityEngine
 		internal readonly List<Component> components = new List<Component>();
 		bool mActiveSelf = true;
 		public string tag = "Untagged";
-		public int layer;
 		public readonly Transform transform;
 
 		public GameObject() : this("New Game Object") { }
@@ -88,10 +83,6 @@ namespace UnityEngine
 			transform.Attach(this);
 			components.Add(transform);
 			all.Add(this);
-		}
-		public GameObject(string name, params Type[] types) : this(name)
-		{
-			foreach (Type t in types) AddComponent(t);
 		}
 
 		public GameObject gameObject { get { return this; } }
@@ -152,13 +143,6 @@ namespace UnityEngine
 				if (type.IsInstanceOfType(c)) return c;
 			return null;
 		}
-		public Component GetComponent(string type)
-		{
-			foreach (Component c in components)
-				if (c.GetType().Name == type) return c;
-			return null;
-		}
-		public T GetComponentInChildren<T>() { return GetComponentsInChildren<T>(false).FirstOrDefault(); }
 		public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive)
 		{
@@ -174,7 +158,6 @@ namespace UnityEngine
 			foreach (Transform child in transform.children)
 				child.gameObject.Collect(found, includeInactive);
 		}
-		public T[] GetComponents<T>() { return components.OfType<T>().ToArray(); }
 
 		public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
 		public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
@@ -189,8 +172,6 @@ namespace UnityEngine
 			if (!received && options == SendMessageOptions.RequireReceiver)
 				Debug.LogError("SendMessage " + methodName + " has no receiver! (" + name + ")");
 		}
-
-		public bool CompareTag(string t) { return tag == t; }
 
 		public static GameObject Find(string name)
 		{
@@ -251,7 +232,6 @@ namespace UnityEngine
 		{
 			GameObject copy = new GameObject(name);
 			copy.tag = tag;
-			copy.layer = layer;
 			copy.mActiveSelf = false;
 			map[this] = copy;
 			map[transform] = copy.transform;
@@ -321,13 +301,11 @@ namespace UnityEngine
 
 		public T GetComponent<T>() { return mGameObject.GetComponent<T>(); }
 		public Component GetComponent(Type type) { return mGameObject.GetComponent(type); }
-		public T GetComponentInChildren<T>() { return mGameObject.GetComponentInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>() { return mGameObject.GetComponentsInChildren<T>(false); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive) { return mGameObject.GetComponentsInChildren<T>(includeInactive); }
 		public void SendMessage(string methodName) { mGameObject.SendMessage(methodName); }
 		public void SendMessage(string methodName, object value) { mGameObject.SendMessage(methodName, value); }
 		public void SendMessage(string methodName, object value, SendMessageOptions options) { mGameObject.SendMessage(methodName, value, options); }
-		public bool CompareTag(string t) { return mGameObject.tag == t; }
 	}
 
 	public class Behaviour : Component
@@ -376,7 +354,6 @@ namespace UnityEngine
 	{
 		internal readonly List<Coroutine> coroutines = new List<Coroutine>();
 		internal readonly List<Player.Invocation> invokes = new List<Player.Invocation>();
-		public bool useGUILayout;
 
 		internal override void ResetClone()
 		{
@@ -397,32 +374,17 @@ namespace UnityEngine
 			co.MoveNext();
 			return co;
 		}
-		public Coroutine StartCoroutine(string methodName)
-		{
-			MethodInfo m = Messages.Find(GetType(), methodName, 0);
-			return StartCoroutine((IEnumerator)m.Invoke(this, null));
-		}
-		public void StopCoroutine(Coroutine co) { if (co != null) co.Stop(); }
-		public void StopCoroutine(IEnumerator routine)
-		{
-			foreach (Coroutine co in coroutines.ToArray()) if (co.routine == routine) co.Stop();
-		}
 		public void StopAllCoroutines()
 		{
 			foreach (Coroutine co in coroutines.ToArray()) co.Stop();
 			coroutines.Clear();
 		}
 
-		public void Invoke(string methodName, float time) { InvokeRepeating(methodName, time, -1f); }
 		public void InvokeRepeating(string methodName, float time, float repeatRate)
 		{
 			invokes.Add(new Player.Invocation { method = methodName, due = Time.time + time, rate = repeatRate });
 		}
-		public void CancelInvoke() { invokes.Clear(); }
 		public void CancelInvoke(string methodName) { invokes.RemoveAll(i => i.method == methodName); }
-		public bool IsInvoking(string methodName) { return invokes.Any(i => i.method == methodName); }
-
-		public static void print(object message) { Debug.Log(message); }
 	}
 
 	public class Transform : Component, IEnumerable
@@ -445,7 +407,6 @@ namespace UnityEngine
 			if (wasActive && !isActive) gameObject.Deactivated();
 			else if (!wasActive && isActive) gameObject.Activated();
 		}
-		public Transform root { get { return mParent == null ? this : mParent.root; } }
 		public int childCount { get { return children.Count; } }
 		public Transform GetChild(int index) { return children[index]; }
 		public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
@@ -460,7 +421,6 @@ namespace UnityEngine
 			}
 			return cur;
 		}
-		public Transform FindChild(string path) { return Find(path); }
 
 		public Vector3 position
 		{
@@ -468,9 +428,6 @@ namespace UnityEngine
 			set { localPosition = mParent == null ? value : value - mParent.position; }
 		}
 		public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
-		public Vector3 eulerAngles { get { return localEulerAngles; } set { localEulerAngles = value; } }
-		public Quaternion rotation { get { return localRotation; } set { localRotation = value; } }
-		public Vector3 lossyScale { get { return localScale; } }
 	}
 
 	// Message dispatch as the engine does it: the method is looked up by name on the object's class,

@@ -8,20 +8,16 @@ using System.Linq;
 namespace UnityEngine
 {
 	public class YieldInstruction { }
-	public class CustomYieldInstruction : YieldInstruction { }
 	public sealed class WaitForSeconds : YieldInstruction
 	{
 		internal readonly float seconds;
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
 	public sealed class WaitForEndOfFrame : YieldInstruction { }
-	public sealed class WaitForFixedUpdate : YieldInstruction { }
 
 	public class AsyncOperation : YieldInstruction
 	{
 		public bool isDone { get; internal set; }
-		public float progress { get { return isDone ? 1f : 0f; } }
-		public bool allowSceneActivation = true;
 		internal Action complete;
 	}
 
@@ -211,6 +207,5 @@ namespace UnityEngine
 		public static float timeScale = 1f;
 		public static float realtimeSinceStartup { get; internal set; }
 		public static int frameCount { get; internal set; }
-		public static float fixedDeltaTime = 0.02f;
 	}
 }
