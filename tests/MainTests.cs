@@ -22,6 +22,7 @@ public class MainTests : GameTest
 		Assert.Equal(36, ClassSingleton<DataInfo>.Instance.getDayDataList().Count);
 		Assert.NotNull(GameObject.Find("scene_intro"));
 		Assert.Equal(40, Application.targetFrameRate);
+		Assert.True(Day7ADLib.Instance.isInitSuccess);
 	}
 
 	[Fact]
