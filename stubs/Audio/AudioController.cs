@@ -19,7 +19,6 @@ public class AudioItem
 	public string Name;
 	public LoopMode Loop = LoopMode.DoNotLoop;
 	public AudioSubItem[] subItems;
-	public AudioCategory category { get; internal set; }
 }
 
 public class AudioCategory
@@ -53,7 +52,6 @@ public static class AudioController
 	{
 		List<AudioItem> items = category.AudioItems == null ? new List<AudioItem>() : category.AudioItems.ToList();
 		items.Add(item);
-		item.category = category;
 		category.AudioItems = items.ToArray();
 	}
 

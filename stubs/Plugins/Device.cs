@@ -35,9 +35,8 @@ namespace TnkAd
 {
 	public class Plugin : Day7SDK.Singleton<Plugin>
 	{
-		public bool prepared;
 		public int shown;
-		public void prepareInterstitialAdForCPC() { prepared = true; }
+		public void prepareInterstitialAdForCPC() { }
 		public void showInterstitialAd() { shown++; }
 	}
 }
@@ -56,9 +55,8 @@ public class DataServerEvent
 public class TimeEventManager : SA.Common.Pattern.Singleton<TimeEventManager>
 {
 	public event Action<DataServerEvent> OnHasEvent;
-	public int checks;
-
-	public void CheckEvent() { checks++; }
+	// The service is asked; its events come only through RaiseEvent.
+	public void CheckEvent() { }
 
 	// Test side: the service reports an event.
 	public void RaiseEvent(DataServerEvent eventData) { OnHasEvent?.Invoke(eventData); }

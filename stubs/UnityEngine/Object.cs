@@ -165,10 +165,7 @@ namespace UnityEngine
 		{
 			bool received = false;
 			foreach (Component c in components.ToArray())
-			{
-				if (c is Behaviour b && !b.isActiveAndEnabledForMessages) continue;
 				if (Messages.Send(c, methodName, value)) received = true;
-			}
 			if (!received && options == SendMessageOptions.RequireReceiver)
 				Debug.LogError("SendMessage " + methodName + " has no receiver! (" + name + ")");
 		}
@@ -325,8 +322,6 @@ namespace UnityEngine
 				else { Disable(); }
 			}
 		}
-		public bool isActiveAndEnabled { get { return mEnabled && gameObject.activeInHierarchy; } }
-		internal bool isActiveAndEnabledForMessages { get { return true; } }
 
 		internal override void ResetClone() { awoken = false; started = false; onEnabled = false; }
 

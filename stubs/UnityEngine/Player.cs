@@ -29,7 +29,6 @@ namespace UnityEngine
 		object waitFor;
 		float waitUntil;
 		int waitFrame;
-		internal bool atEndOfFrame;
 
 		internal Coroutine(MonoBehaviour owner, IEnumerator routine) { this.owner = owner; this.routine = routine; }
 
@@ -44,7 +43,6 @@ namespace UnityEngine
 			if (!more) { Stop(); return; }
 			waitFor = routine.Current;
 			waitFrame = Time.frameCount;
-			atEndOfFrame = waitFor is WaitForEndOfFrame;
 			if (waitFor is WaitForSeconds w) waitUntil = Time.time + w.seconds;
 			if (waitFor is IEnumerator nested) waitFor = owner.StartCoroutine(nested);
 		}
