@@ -36,6 +36,7 @@ public class SoundOption : MonoSingleton<SoundOption> {
 		float tempBgmVolume = Prefs.getPrefsFloat(Prefs.BGM_VOLUME_KEY);
 		float tempEffectVolume = Prefs.getPrefsFloat(Prefs.EFFECT_VOLUME_KEY);
 		AudioController.SetCategoryVolume("Bgm", tempBgmVolume);
+		bindEffectVolume(tempEffectVolume);
 	}
 	
 	/**

@@ -202,7 +202,7 @@ public class game_play_script : MonoSingleton<game_play_script>
 			// storyCheckFlag makes storyEnd skip the day and score update for the goodbye story.
 			storyCheckFlag = true;
 
-			Story_Date_Manager.goodBeyFlag = false;
+			// goodBeyFlag stays set: HomeScript clears it once it has shown the transfer notice.
 			// The transfer key is set before the goodbye story loads, and the stored data for
 			// mGrilNo is reset.
 			Prefs.setPrefsBoolean(Prefs.TRANSFER_WEEK_KEY + character_number, true);

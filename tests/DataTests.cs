@@ -20,8 +20,8 @@ public class DataTests : GameTest
 		Assert.Equal(36, days.Count);
 		Assert.Equal("월", days[0].day);
 		Assert.Equal(1, days.Single(d => d.day_no == 3).event_no);
-		Assert.Equal(3, days.Single(d => d.day_no == 6).event_no);
-		Assert.Equal(2, days.Single(d => d.day_no == 7).event_no);
+		Assert.Equal(2, days.Single(d => d.day_no == 6).event_no);
+		Assert.Equal(3, days.Single(d => d.day_no == 7).event_no);
 		Assert.Equal(25, Info.getDatePointDataList().Count);
 		Assert.Contains(Info.getSkinshipBtnDataList(), r => r.girlNo == 1 && r.day == 5 && r.btnNo == 2);
 

@@ -1,3 +1,5 @@
+using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -5,7 +7,8 @@ public class DateStageTests : GameTest
 {
 	StoryScene scene;
 
-	// The date choice on a Saturday, as the story scene turns it on.
+	// The date choice on a Saturday: the story scene turns it on for flag 0, as home's play
+	// button and the look change screen set it.
 	void OpenDateStage(int girl = 0, int day = 6)
 	{
 		Prefs.setPrefsInt(Prefs.PLAY_DAY, day);
@@ -13,12 +16,13 @@ public class DateStageTests : GameTest
 		StartMain();
 		GiveBundle("girl1.bundle");
 		ClassSingleton<DataPaser>.Instance.getPhotoData();
-		Story_Date_Manager.flag = 1;
+		Story_Date_Manager.flag = 0;
 		Player.AddScene("scene_story", root => scene = new StoryScene(root));
 		main.cur_scene = Main.SCENELIST.scene_story;
 		Player.Run(0.05f);
 	}
 
+	string Mes { get { return scene.play.label_mes.text; } }
 	Transform Place(int n) { return scene.date.sp_date_box.transform.Find("btn_date_" + n); }
 	bool Active(int n, string path) { return Place(n).Find(path).gameObject.activeSelf; }
 
@@ -80,13 +84,6 @@ public class DateStageTests : GameTest
 		Assert.Equal(10, game_play_script.hsertScore);
 		Assert.True(scene.date.hearts[1].activeSelf);
 		Assert.Equal(1, Story_Date_Manager.Instance.mClick_number);
-
-		Player.Run(1.3f);
-		Assert.True(Story_Date_Manager.Instance.dateFlag);
-		Assert.False(scene.date.sp_date_box.activeSelf);
-		Assert.True(scene.playObject.activeSelf);
-		Player.Step();
-		Assert.Equal("데이트 날이다.", scene.play.label_mes.text);
 	}
 
 	[Fact]
@@ -114,7 +111,7 @@ public class DateStageTests : GameTest
 	}
 
 	[Fact]
-	public void TheSpecialPlaceSkipsThePriceWhenOpen()
+	public void TheOpenSpecialPlaceSkipsThePriceAndItsDateTrimsTheVoiceAndSavesTheIllustration()
 	{
 		OpenDateStage();
 		ClassSingleton<DataPaser>.Instance.setGirlData(new GirlData { girlNo = 1, buyLook = 1, lookChange = 0 });
@@ -123,6 +120,38 @@ public class DateStageTests : GameTest
 		Assert.True(Prefs.getPrefsBoolean(Prefs.DATE_STEP + 2));
 		Assert.True(scene.date.hearts[0].activeSelf);
 		Player.Run(1.3f);
-		Assert.True(scene.playObject.activeSelf);
+		Assert.Equal("데이트 날이다.", Mes);
+		scene.Press("btn_next");
+		AudioSubItem voice = AudioController.GetAudioItem("girl1_date").subItems[0];
+		Assert.Equal(1.5f, voice.ClipStartTime);
+		Assert.Equal(3f, voice.ClipStopTime);
+		Assert.Contains("girl1_date", AudioController.Playing);
+
+		scene.Press("btn_next");
+		Assert.Contains("그녀를 터치해 보세요", Notice());
+		Assert.False(scene.play.object_illust.activeSelf);
+		popup.ClosPopUP(true);
+		Assert.True(scene.play.object_illust.activeSelf);
+		Assert.Equal("illust_date_1", scene.play.object_illust.GetComponent<UI2DSprite>().sprite2D.name);
+		Player.Run(1.6f);
+		Assert.True(scene.play.object_illust.transform.Find("touch1").gameObject.activeSelf);
+		Assert.True(scene.play.illustTitleBtn.activeSelf);
+
+		scene.Press("illust_end");
+		Assert.Equal(1, XmlParser.Read<PhotoData>(Path.Combine(dataPath, "PhotoData.xml"), true, false, false).Single(p => p.groupNo == 2 && p.girlNo == 1).have);
+		Player.Run(1.7f);
+		Assert.False(scene.play.object_illust.activeSelf);
+		Assert.Equal("오늘 즐거웠어.", Mes);
+
+		game_play_script.hsertScore = 10;
+		Prefs.setPrefsInt(Prefs.CHARM_SCORE, 5);
+		Prefs.setPrefsBoolean(Prefs.DATE_STEP + 2, true);
+		scene.Press("btn_next");
+		Assert.Equal(7, Prefs.getPrefsInt(Prefs.PLAY_DAY));
+		Assert.True(Prefs.getPrefsBoolean(Prefs.DATE_CLEAR + 2));
+		Assert.Equal(15, Prefs.getPrefsInt(Prefs.CHARM_SCORE));
+		Assert.Equal(10, Prefs.getPrefsInt(Prefs.INIT_CHARM_SCORE));
+		Assert.False(PlayerPrefs.HasKey(Prefs.DATE_STEP + 2));
+		Assert.DoesNotContain("girl1_date", AudioController.Playing);
 	}
 }

@@ -71,13 +71,13 @@ public class HomeTests : GameTest
 	[Fact]
 	public void StoryAndDateDaysSetThePlayButton()
 	{
-		Played(2);
+		Played(13);
 		OpenHome();
 		Assert.Equal(2, scene.home.homeEventNo);
 		Assert.True(scene.Locked("btn_katalk"));
 		Assert.Equal("btn_b0_5", scene.Right("btn_play").GetComponent<UIButton>().normalSprite);
 
-		Played(13, 1, 0);
+		Played(2, 1, 0);
 		OpenHome();
 		Assert.Equal("btn_b0_4", scene.Right("btn_play").GetComponent<UISprite>().spriteName);
 		Assert.Equal("btn_b0_4_icon_p4_2", scene.Right("btn_play").transform.Find("sp_icon").GetComponent<UISprite>().spriteName);
@@ -219,20 +219,42 @@ public class HomeTests : GameTest
 		Assert.Equal(Main.SCENELIST.scene_home, main.cur_scene);
 		PlayerPrefs.DeleteKey(Prefs.CHANGE_CLICK_OFF);
 
-		Story_Date_Manager.flag = 5;
-		Click(scene.Right("btn_play"));
-		Assert.Equal(0, Story_Date_Manager.flag);
-		Assert.Equal(1, Load_Asset.sceneFlagNo);
-		Assert.Equal(Main.SCENELIST.scene_load_asset, main.cur_scene);
-
-		scene.home.homeEventNo = 3;
-		Click(scene.Right("btn_play"));
-		Assert.Equal(1, Story_Date_Manager.flag);
-
 		LookChange_Event.sceneFlag = 1;
 		Click(scene.Right("btn_shop"));
 		Assert.Equal(0, LookChange_Event.sceneFlag);
 		Assert.Equal(Main.SCENELIST.scene_look_change, main.cur_scene);
+	}
+
+	[Fact]
+	public void PlayOpensTheStoryOnASchoolDayAndTheDateChoiceOnASaturday()
+	{
+		Played(1);
+		StoryScene story = null;
+		OpenHome();
+		ClassSingleton<DataPaser>.Instance.getPhotoData();
+		Player.AddScene("scene_load_asset", root => LoadingScene(root));
+		Player.AddScene("scene_story", root => story = new StoryScene(root));
+		Player.Run(1.1f);
+		Click(scene.Right("btn_play"));
+		RunUntil(() => story != null && story.play.label_mes.text.Length > 0);
+		Assert.Equal("첫 수업 날이다.", story.play.label_mes.text);
+		Assert.False(story.dateObject.activeSelf);
+		Assert.Equal(0, Story_Date_Manager.flag);
+
+		Played(6);
+		Prefs.setPrefsGold(1500);
+		OpenHome();
+		Player.Run(1.1f);
+		Click(scene.Right("btn_play"));
+		RunUntil(() => story != null && story.dateObject.activeSelf);
+		Assert.False(story.playObject.activeSelf);
+		for (int i = 1; i <= 5; i++) Assert.NotEmpty(story.date.sp_date_box.transform.Find("btn_date_" + i + "/Label_title").GetComponent<UILabel>().text);
+		Click(story.date.sp_date_box.transform.Find("btn_date_2").gameObject);
+		popup.ClosPopUP(true);
+		Player.Run(1.3f);
+		Assert.True(Story_Date_Manager.Instance.dateFlag);
+		Assert.False(story.date.sp_date_box.activeSelf);
+		Assert.Equal("데이트 날이다.", story.play.label_mes.text);
 	}
 
 	[Fact]

@@ -5,23 +5,10 @@ public class LoadAssetTests : GameTest
 {
 	Load_Asset loader;
 
-	// The asset loading scene, as the game's scene holds it.
 	void StartLoading(int flag)
 	{
 		Load_Asset.sceneFlagNo = flag;
-		GameObject go = new GameObject("scene_load_asset");
-		go.SetActive(false);
-		loader = go.AddComponent<Load_Asset>();
-		loader.bagkgrounds = new[] { new Sprite { name = "bg0" }, new Sprite { name = "bg1" }, new Sprite { name = "bg2" } };
-		loader.progressBarObj = Node(go, "progress", typeof(UISlider));
-		loader.progressBarObj.GetComponent<UISlider>().value = 0f;
-		loader.title = Add<UILabel>(go, "title");
-		loader.imgBg = Node(go, "imgBg", typeof(UI2DSprite));
-		loader.blackBg = Node(go, "blackBg");
-		loader.blackBgObj = new[] { Node(loader.blackBg, "a"), Node(loader.blackBg, "b"), Node(loader.blackBg, "c") };
-		foreach (GameObject o in loader.blackBgObj) o.SetActive(false);
-		loader.blackBg.SetActive(false);
-		go.SetActive(true);
+		loader = LoadingScene(new GameObject("scene_load_asset"));
 		Player.Step();
 	}
 

@@ -28,25 +28,31 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void PermissionScreenAgreesAsksAndMovesOn()
+	public void PermissionScreenStartsOnlyAfterTheAgreement()
 	{
 		StartMain();
 		GameObject go = new GameObject("scene_permission");
+		go.SetActive(false);
 		Scene_permission screen = go.AddComponent<Scene_permission>();
 		screen.agreementObj = Node(go, "agreement");
 		screen.agreementObj.SetActive(false);
 		screen.mGoStartBtn = Add<UIButton>(go, "btn_start");
+		OnClick(screen.mGoStartBtn.gameObject, screen, "NextScene");
 		UIToggle toggle = Add<UIToggle>(go, "toggle");
 		EventDelegate.Add(toggle.onChange, new EventDelegate(screen, "CheckAgree") { parameters = { [0] = new EventDelegate.Parameter(toggle, null) } });
+		go.SetActive(true);
+		Player.Step();
+		Assert.False(screen.mGoStartBtn.isEnabled);
+		Click(screen.mGoStartBtn.gameObject);
+		Player.Run(0.6f);
+		Assert.False(Day7AdPlugin.AndroidInterface.checkPermission());
+		Assert.Equal(Main.SCENELIST.scene_intro, main.cur_scene);
 
 		screen.OpenPopup();
 		Assert.True(screen.agreementObj.activeSelf);
 		Click(toggle.gameObject);
 		Assert.True(screen.mGoStartBtn.isEnabled);
-		Click(toggle.gameObject);
-		Assert.False(screen.mGoStartBtn.isEnabled);
-
-		screen.NextScene();
+		Click(screen.mGoStartBtn.gameObject);
 		Assert.True(Day7AdPlugin.AndroidInterface.checkPermission());
 		Player.Run(0.45f);
 		Assert.Equal(Main.SCENELIST.scene_intro, main.cur_scene);

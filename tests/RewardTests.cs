@@ -121,7 +121,7 @@ public class RewardTests : GameTest
 	}
 
 	[Fact]
-	public void ATwitterShareSignsInPostsAndPaysOnce()
+	public void ATwitterShareSignsInPaysEachPostAndLocksItsSlot()
 	{
 		StartMain();
 		GoldEvent_Event gold = FreeGold();
@@ -144,6 +144,7 @@ public class RewardTests : GameTest
 		twitter.OnCompose("second", null);
 		Player.Run(0.05f);
 		Assert.Equal(new[] { "공유합니다", "공유합니다" }, sp.posts.Skip(posts));
+		Assert.Equal(2000, Prefs.getPrefsGold());
 	}
 
 	[Fact]

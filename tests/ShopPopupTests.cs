@@ -74,9 +74,9 @@ public class ShopPopupTests : GameTest
 		GiveBundle("girl1.bundle");
 		StoryScene scene = null;
 		Player.AddScene("scene_story", root => scene = new StoryScene(root));
+		Story_Date_Manager.flag = 1;
 		main.cur_scene = Main.SCENELIST.scene_story;
 		Player.Step();
-		scene.playObject.SetActive(true);
 		Player.Step();
 		scene.play.clicked_button(new GameObject("btn_next"));
 		Assert.Equal("g1_b_4", scene.Sprite(scene.Rig(0), "sp_body"));
@@ -147,20 +147,23 @@ public class ShopPopupTests : GameTest
 	}
 
 	[Fact]
-	public void TheTransferPopupContinuesOrConfirmsTheGoodbye()
+	public void TheTransferPopupContinuesOrConfirmsAndTheGoodbyeEndsAtHome()
 	{
-		Prefs.setPrefsInt(Prefs.PLAY_CHARACTER_NUMBER, 1);
+		Prefs.setPrefsBoolean(Prefs.PROLOGUE, true);
+		Prefs.setPrefsBoolean(Prefs.TUTORIAL_HOME, true);
+		Prefs.setPrefsInt(Prefs.PLAY_DAY, 15);
 		StartMain();
+		GiveBundle("girl1.bundle");
 		Popup_Transfer_Event transfer = popup.transfer.AddComponent<Popup_Transfer_Event>();
 		transfer.transfers = Enumerable.Range(0, 5).Select(i => PopupButton(popup.transfer, "transfer_" + i)).ToArray();
 		transfer.continueBtns = Enumerable.Range(0, 5).Select(i => PopupButton(popup.transfer, "slot" + i + "/continue")).ToArray();
 		foreach (GameObject c in transfer.continueBtns) c.SetActive(false);
 		popup.OpenPopUP("transfer");
-		Assert.False(transfer.transfers[1].activeSelf);
-		Assert.True(transfer.continueBtns[1].activeSelf);
+		Assert.False(transfer.transfers[0].activeSelf);
+		Assert.True(transfer.continueBtns[0].activeSelf);
 		Assert.True(transfer.transfers[3].activeSelf);
 
-		Click(transfer.continueBtns[1]);
+		Click(transfer.continueBtns[0]);
 		Assert.False(popup.transfer.activeSelf);
 		Assert.False(popup.notice.activeSelf);
 
@@ -172,13 +175,28 @@ public class ShopPopupTests : GameTest
 		No();
 		Assert.False(Prefs.getPrefsBoolean(Prefs.PLAY_TRANSFER));
 
+		StoryScene story = null;
+		Player.AddScene("scene_load_asset", root => LoadingScene(root));
+		Player.AddScene("scene_story", root => story = new StoryScene(root));
+		Player.AddScene("scene_home", root => new HomeScene(root).Show());
 		popup.OpenPopUP("transfer");
 		Click(transfer.transfers[4]);
 		Yes();
 		Assert.True(Prefs.getPrefsBoolean(Prefs.PLAY_TRANSFER));
-		Assert.True(Story_Date_Manager.goodBeyFlag);
-		Assert.Equal(1, Story_Date_Manager.flag);
-		Assert.Equal(1, Load_Asset.sceneFlagNo);
-		Assert.Equal(Main.SCENELIST.scene_load_asset, main.cur_scene);
+		RunUntil(() => story != null && story.play.label_mes.text.Length > 0);
+		Assert.Equal("잘 가, 건강해.", story.play.label_mes.text);
+		Assert.Equal(4, Prefs.getPrefsInt(Prefs.PLAY_CHARACTER_NUMBER));
+		story.Press("btn_next");
+		story.Press("btn_next");
+		Assert.Equal(Main.SCENELIST.scene_home, main.cur_scene);
+		Player.Step();
+		Assert.True(popup.notice.activeSelf);
+		Assert.StartsWith("새 학교로의 전학을 완료했습니다.", Notice());
+		popup.ClosPopUP(true);
+		main.cur_scene = Main.SCENELIST.scene_intro_main;
+		Player.Step();
+		main.cur_scene = Main.SCENELIST.scene_home;
+		Player.Step();
+		Assert.False(popup.notice.activeSelf);
 	}
 }

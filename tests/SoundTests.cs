@@ -68,9 +68,13 @@ public class SoundTests : GameTest
 		Assert.Equal(0.75f, Prefs.getPrefsFloat(Prefs.BGM_VOLUME_KEY));
 		Assert.Equal(0.25f, Prefs.getPrefsFloat(Prefs.EFFECT_VOLUME_KEY));
 
-		AudioController.SetCategoryVolume("Bgm", 1f);
-		SoundOption.setVolume();
+		// A restart: the main menu sets both categories from the saved volumes.
+		AudioController.Clear();
+		StartMain();
+		new GameObject("scene_intro_main").AddComponent<MainScript>();
+		Player.Step();
 		Assert.Equal(0.75f, AudioController.GetCategoryVolume("Bgm"));
+		Assert.Equal(0.25f, AudioController.GetCategoryVolume("Effect"));
 	}
 
 	// The slider hands its value to the method, as the sound popup wires it.

@@ -37,7 +37,7 @@ public class StoryScene
 		dateObject.SetActive(false);
 		playObject = Node(holder, "play");
 		playObject.SetActive(false);
-		manager.objects = new[] { playObject, dateObject };
+		manager.objects = new[] { dateObject, playObject };
 
 		play = playObject.AddComponent<game_play_script>();
 		play.object_bg = Node(playObject, "bg", typeof(UI2DSprite));

@@ -1,4 +1,3 @@
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -15,21 +14,23 @@ public class StoryTests : GameTest
 		Prefs.setPrefsInt(Prefs.PLAY_CHARACTER_NUMBER, girl);
 	}
 
-	// Main with the heroine's bundle and the saved photos, then the story scene as Main loads it.
-	void OpenStory()
-	{
-		StartMain();
-		GiveBundle("girl1.bundle");
-		ClassSingleton<DataPaser>.Instance.getPhotoData();
-		Player.AddScene("scene_story", root => scene = new StoryScene(root));
-		main.cur_scene = Main.SCENELIST.scene_story;
-		Player.Step();
-	}
-
+	// Main with the heroine's bundle and the saved photos, then the story scene loaded afresh
+	// after home, as Main loads it. The story scene turns on the story for the flag that its
+	// callers set: 1, or 2 for the ending.
 	void Play()
 	{
-		if (scene == null) OpenStory();
-		scene.playObject.SetActive(true);
+		if (main == null)
+		{
+			StartMain();
+			GiveBundle("girl1.bundle");
+			ClassSingleton<DataPaser>.Instance.getPhotoData();
+			Player.AddScene("scene_story", root => scene = new StoryScene(root));
+		}
+		main.cur_scene = Main.SCENELIST.scene_home;
+		Player.Step();
+		if (Story_Date_Manager.flag != 2) Story_Date_Manager.flag = 1;
+		main.cur_scene = Main.SCENELIST.scene_story;
+		Player.Step();
 		Player.Step();
 	}
 
@@ -181,8 +182,7 @@ public class StoryTests : GameTest
 		string[] firstLines = { "혼자 산책했다.", "수학여행이 끝났습니다.", "잘 가, 건강해.", "계속 함께하자.", "여름 바다." };
 		for (int mode = 0; mode < 5; mode++)
 		{
-			Replay();
-			Story_Date_Manager.eventFlag = false;
+			Story_Date_Manager.eventFlag = Story_Date_Manager.goodBeyFlag = false;
 			Day(mode == 0 ? 35 : mode == 3 ? 36 : 9);
 			if (mode == 1) Story_Date_Manager.eventFlag = true;
 			if (mode == 2) { Story_Date_Manager.goodBeyFlag = true; Popup_Transfer_Event.mGrilNo = 3; }
@@ -203,62 +203,6 @@ public class StoryTests : GameTest
 				Assert.False(Story_Date_Manager.specialDateFlag);
 			}
 		}
-	}
-
-	// A fresh story script on the same objects, as the next visit to the scene gives; the story
-	// scene stays loaded.
-	void Replay()
-	{
-		main.cur_scene = Main.SCENELIST.scene_story;
-		scene.playObject.SetActive(false);
-		game_play_script old = scene.play;
-		scene.play = scene.playObject.AddComponent<game_play_script>();
-		foreach (var f in typeof(game_play_script).GetFields())
-			if (!f.IsStatic) f.SetValue(scene.play, f.GetValue(old));
-		Object.Destroy(old);
-	}
-
-	[Fact]
-	public void ADateTrimsTheVoiceAndTheIllustrationIsSaved()
-	{
-		Day(6);
-		OpenStory();
-		Story_Date_Manager.Instance.dateFlag = true;
-		Story_Date_Manager.Instance.mClick_number = 2;
-		Play();
-		Assert.Equal("데이트 날이다.", Mes);
-		scene.Press("btn_next");
-		AudioSubItem voice = AudioController.GetAudioItem("girl1_date").subItems[0];
-		Assert.Equal(1.5f, voice.ClipStartTime);
-		Assert.Equal(3f, voice.ClipStopTime);
-		Assert.Contains("girl1_date", AudioController.Playing);
-
-		scene.Press("btn_next");
-		Assert.Contains("그녀를 터치해 보세요", Notice());
-		Assert.False(scene.play.object_illust.activeSelf);
-		popup.ClosPopUP(true);
-		Assert.True(scene.play.object_illust.activeSelf);
-		Assert.Equal("illust_date_1", scene.play.object_illust.GetComponent<UI2DSprite>().sprite2D.name);
-		Player.Run(1.6f);
-		Assert.True(scene.play.object_illust.transform.Find("touch1").gameObject.activeSelf);
-		Assert.True(scene.play.illustTitleBtn.activeSelf);
-
-		scene.Press("illust_end");
-		Assert.Equal(1, XmlParser.Read<PhotoData>(Path.Combine(dataPath, "PhotoData.xml"), true, false, false).Single(p => p.groupNo == 2 && p.girlNo == 1).have);
-		Player.Run(1.7f);
-		Assert.False(scene.play.object_illust.activeSelf);
-		Assert.Equal("오늘 즐거웠어.", Mes);
-
-		game_play_script.hsertScore = 10;
-		Prefs.setPrefsInt(Prefs.CHARM_SCORE, 5);
-		Prefs.setPrefsBoolean(Prefs.DATE_STEP + 2, true);
-		scene.Press("btn_next");
-		Assert.Equal(7, Prefs.getPrefsInt(Prefs.PLAY_DAY));
-		Assert.True(Prefs.getPrefsBoolean(Prefs.DATE_CLEAR + 2));
-		Assert.Equal(15, Prefs.getPrefsInt(Prefs.CHARM_SCORE));
-		Assert.Equal(10, Prefs.getPrefsInt(Prefs.INIT_CHARM_SCORE));
-		Assert.False(PlayerPrefs.HasKey(Prefs.DATE_STEP + 2));
-		Assert.DoesNotContain("girl1_date", AudioController.Playing);
 	}
 
 	[Fact]
@@ -302,7 +246,6 @@ public class StoryTests : GameTest
 		Assert.Equal(3, Prefs.getPrefsInt(Prefs.PLAY_DAY));
 		Assert.Equal(2, Prefs.getPrefsInt(Prefs.PLAY_STEP));
 
-		Replay();
 		Day(22);
 		Story_Date_Manager.eventFlag = true;
 		Play();
@@ -361,15 +304,5 @@ public class StoryTests : GameTest
 		Assert.Equal(0, game_play_script.hsertScore);
 		Assert.Contains("girl1_school5_sound_2_1", AudioController.Playing);
 		Assert.Equal("싫어!", scene.play.talkBoxSmall.transform.Find("Label_mes").GetComponent<UILabel>().text);
-	}
-
-	[Fact]
-	public void TheStoryManagerTurnsOnTheModesObject()
-	{
-		Story_Date_Manager.flag = 1;
-		OpenStory();
-		Player.Step();
-		Assert.True(scene.dateObject.activeSelf);
-		Assert.Equal(0, Story_Date_Manager.flag);
 	}
 }

@@ -61,6 +61,8 @@ public class UIToggle : MonoBehaviour
 			EventDelegate.Execute(onChange);
 		}
 	}
+	// Like NGUI's, it tells its listeners its state once when it starts.
+	void Start() { EventDelegate.Execute(onChange); }
 	void OnClick() { value = !value; }
 }
 
