@@ -32,8 +32,8 @@ public class CameraShake : MonoBehaviour
 	private IEnumerator CameraShakeProcess(float shakeTime, float shakeSense)
 	{
 		float deltaTime = 0f;
-		// The offsets add up each frame, so the camera drifts randomly, up to 1 unit per axis per
-		// frame, for about 2 seconds before it snaps back.
+		// Each frame the camera sits at a new random offset, up to 1 unit per axis, around its
+		// resting position, for about 2 seconds before it snaps back.
 		while(deltaTime < shakeTime)
 		{
 			// 현재 프래임 시간을 더한다 (실시간 경과시간)
@@ -45,7 +45,7 @@ public class CameraShake : MonoBehaviour
 			pos.z = Random.Range(-shakeSense, shakeSense);
 
 			// shakeTime동안 위치 변동 시킴
-			transform.localPosition += pos;
+			transform.localPosition = myLocalPosition + pos;
 			
 			// Frame이 끝날때까지 대기
 			yield return new WaitForEndOfFrame(); 

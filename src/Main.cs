@@ -342,7 +342,9 @@ public class Main : MonoSingleton<Main>
 		serverTime = _serverTime;
 
 		// Ticks once a second and adds one second to serverTime by parsing and reformatting, so
-		// the string keeps the same format.
+		// the string keeps the same format. A clock from an earlier reply stops first, so two
+		// replies never tick twice a second.
+		CancelInvoke("serverTimeClock");
 		InvokeRepeating("serverTimeClock", 0f, 1.0f);
 
  	}

@@ -216,9 +216,9 @@ public class Photo_Event : EventManager
 		{
 			fff += 5.0f * Time.deltaTime;
 			
-			// The loop ends on an exact match. Lerp returns the target exactly once fff reaches 1,
-			// because its input is clamped.
-			if(arrow.transform.localPosition.y == vec.y)
+			// The loop ends on an exact match, or on the step after Lerp reached fff 1, since
+			// start + (target - start) can miss the target by a rounding step.
+			if(arrow.transform.localPosition.y == vec.y || fff > 1.0f)
 			{
 				clickFlag = false;
 				titleTxt.text = title;

@@ -424,12 +424,12 @@ public class Talk_Event : EventManager {
     private IEnumerator DelayOpenPopup() {
         yield return new WaitForSeconds(2f);
 
-        // Day 24 with at least 30 charm starts the bonus event script once; talkEventEndFlag
-        // prevents a second run.
+        // Day 24 with at least 30 charm, this chat's unsaved points included, starts the bonus
+        // event script once; talkEventEndFlag prevents a second run.
         if(dayNo == 24) {
             int charmScore = Prefs.getPrefsInt(Prefs.CHARM_SCORE);
 
-            if(charmScore >= 30) {
+            if(charmScore + mPoint >= 30) {
                 talkEventFlag = true;
             }
         }

@@ -205,7 +205,7 @@ public class dateStageScript : MonoBehaviour
             }
 
             // Once the special date is cleared, lock overlays stop blocking and the click falls
-            // through to the normal path.
+            // through to the normal path as a click on the place under the overlay.
             if (specialDateFalg2==false)
             {
                 // 0 ~ 4
@@ -228,6 +228,7 @@ public class dateStageScript : MonoBehaviour
 
                 return;
             }
+            _button = _button.transform.parent.gameObject;
         }
 
 

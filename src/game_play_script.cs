@@ -898,12 +898,12 @@ public class game_play_script : MonoSingleton<game_play_script>
 				return;
 			}
 			
-			// Skip moves index forward once per entry, counting from the start of the list, up to
-			// and including the first entry that offers a choice. With index 0 and the first
+			// Skip moves index forward once per entry, counting from the current entry, up to
+			// and including the next entry that offers a choice. With index 0 and the first
 			// choice at entry 4, index becomes 5; the decrement below brings it back to 4, so
 			// playData lands on the choice itself. If no entry has a choice, index ends at the
 			// list length minus one.
-			for(int i = 0; i < list_story.Count; i++)
+			for(int i = index; i < list_story.Count; i++)
 			{
 				index++;
 				
@@ -1026,22 +1026,21 @@ public class game_play_script : MonoSingleton<game_play_script>
 		if (button.name == "btn_choice_1")
         {
 			choice_number = 1;
-            // The choice score replaces hsertScore rather than adding to it, and the static total
-            // is only written to prefs and cleared in storyEnd. Skinship touches, by contrast, add
-            // to it.
-            hsertScore = story_data.choice_score_1;
+            // The choice score adds to hsertScore, as skinship touches and date hearts do, and the
+            // static total is only written to prefs and cleared in storyEnd.
+            hsertScore += story_data.choice_score_1;
 			choice_ment = story_data.choice_ment_1;
         }
         else if (button.name == "btn_choice_2")
         {     
 			choice_number = 2;
-            hsertScore = story_data.choice_score_2;
+            hsertScore += story_data.choice_score_2;
 			choice_ment = story_data.choice_ment_2;
         }
         
         // The heart only rises for a choice worth more than zero; a zero or negative score gives
         // no feedback.
-        if(game_play_script.hsertScore > 0)
+        if((choice_number == 1 ? story_data.choice_score_1 : story_data.choice_score_2) > 0)
         {
             heart.SetActive(true);
             Vector3 start_position = heart.transform.localPosition;

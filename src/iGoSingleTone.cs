@@ -22,8 +22,8 @@ public class iGoSingleTone <T> : MonoBehaviour where T : MonoBehaviour
 			Destroy(this.gameObject);
 			return;
 		}
-		// Takes whichever object FindObjectOfType returns, which need not be this one.
-		s_instance = (T)FindObjectOfType(typeof(T));
+		// The first object to wake becomes the instance, so a later duplicate finds it set.
+		s_instance = this as T;
         if (s_instance == null)
 			Debug.LogError("an instance of "+typeof(T)+"is need in the scene, but ther is none.");
 	}

@@ -2,11 +2,13 @@ using System;
 
 public sealed class iRandom {
 
+    private static readonly Random random = new Random((int)DateTime.Now.Ticks);
+
     /// <summary>
-    /// Seeds from the clock on every call, so calls within the same tick return the same sequence.
+    /// One generator, seeded from the clock once, so calls in quick succession differ.
     /// </summary>
     public static Random Random() {
-        return new Random((int)DateTime.Now.Ticks);
+        return random;
     }
 
     /// <summary>

@@ -57,10 +57,10 @@ public class itemScript : MonoBehaviour {
         {
             uiLabel_Item_ex.text = "해답지";
         }
-        else if (mItemType == 0)
+        else if (mItemType == 1)
         {
-            // For type 0 this text is reached only when itemType is not 2, and type 1 gets its
-            // text in itemDataSetting.
+            // Hair rows show their charm points here; clothes rows get their text in
+            // itemDataSetting.
             string ss2 = Strings.sbBuilder().AppendFormat("{0}{1}{2}", "호감도 ", Strings.HARI_CHARM_POINT[itemIndex], "% UP").ToString();
             uiLabel_Item_ex.text = ss2;
         }
@@ -108,7 +108,7 @@ public class itemScript : MonoBehaviour {
         EventDelegate.Add(btn_item.onClick, eventDelegate);
 
         // 메니 아이템 정보라면 해당 여자가 좋아하는 의상을 기본으로 착용하게 한다.
-        if (mItemType == 1)
+        if (mItemType == 0)
         {
             // 플레이중인 여자캐릭터가 좋아하는 의상을 기본 적용하게 된다.
             if (Prefs.getPrefsInt(Prefs.PLAY_CHARACTER_NUMBER) == itemIndex)

@@ -92,15 +92,20 @@ public class AlbumTests : GameTest
 	public void AFolderMovesTheArrowThenSwitchesTheContents()
 	{
 		OpenAlbum();
+		// From this start the last step of the move lands a rounding step off -100.
+		album.arrow.transform.localPosition = new Vector3(-102, 100.1f, 0);
 		Click(Ui("folder3"));
 		Player.Run(0.1f);
-		Assert.InRange(album.arrow.transform.localPosition.y, -100f, 264f);
+		Assert.InRange(album.arrow.transform.localPosition.y, -100f, 100f);
 		Click(Ui("folder1"));
 		Player.Run(0.3f);
-		Assert.Equal(-100f, album.arrow.transform.localPosition.y);
+		Assert.Equal(-100f, album.arrow.transform.localPosition.y, 3);
 		Assert.Equal("해피엔딩", album.titleTxt.text);
 		Assert.True(album.toggleContents[2].activeSelf);
 		Assert.False(album.toggleContents[0].activeSelf);
+		Click(Ui("folder2"));
+		Player.Run(0.3f);
+		Assert.Equal("데이트", album.titleTxt.text);
 	}
 
 	[Fact]

@@ -67,6 +67,12 @@ public class DateStageTests : GameTest
 		scene.date.onClicked_shop();
 		No();
 		Assert.Equal(Main.SCENELIST.scene_look_change, main.cur_scene);
+
+		// Once the special date is cleared, its lock opens that place again.
+		Prefs.setPrefsBoolean(Prefs.DATE_CLEAR + 2, true);
+		scene.date.buttonSetting();
+		Click(Place(3).Find("lock").gameObject);
+		Assert.True(Prefs.getPrefsBoolean(Prefs.DATE_STEP + 2));
 	}
 
 	[Fact]

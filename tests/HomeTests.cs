@@ -363,6 +363,8 @@ public class HomeTests : GameTest
 		return row;
 	}
 
+	static string Ex(itemScript row) { return row.object_item.transform.Find("sp_item_box/sp_item_icon_box/Label_item_ex").GetComponent<UILabel>().text; }
+
 	[Fact]
 	public void ItemScriptRowsBuyOrWear()
 	{
@@ -377,6 +379,7 @@ public class HomeTests : GameTest
 		Assert.False(row.btn_lock.gameObject.activeSelf);
 		Assert.Equal("단비학교 교복", row.object_item.transform.Find("sp_item_box/Label_item_name").GetComponent<UILabel>().text);
 		Assert.Equal("15000", row.object_item.transform.Find("sp_item_box/2/Label_item_gold").GetComponent<UILabel>().text);
+		Assert.Equal("호감도 0% UP", Ex(row));
 		GameObject buy = row.object_item.transform.Find("sp_item_box/2").gameObject;
 
 		Click(buy);
@@ -391,6 +394,12 @@ public class HomeTests : GameTest
 		Prefs.setPrefsBoolean(Prefs.MEN_ITEM + "_0_1", true);
 		row = ShopRow("row1");
 		row.setItemData(0, 1);
+		// The girl's own uniform is the highlighted row; hair rows show their charm points.
+		Assert.Equal("호감도 15% UP", Ex(row));
+		Assert.Equal("bg_item_p4_2", row.object_item.transform.Find("sp_item_box").GetComponent<UISprite>().spriteName);
+		itemScript hair = ShopRow("hair1");
+		hair.setItemData(1, 1);
+		Assert.Equal("호감도 10% UP", Ex(hair));
 		Click(row.object_item.transform.Find("sp_item_box/1").gameObject);
 		Assert.Equal(2, Prefs.getPrefsInt(Prefs.MEN_ITEM_ON + "_0"));
 		Player.Run(1.9f);

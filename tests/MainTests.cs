@@ -82,8 +82,14 @@ public class MainTests : GameTest
 	[Fact]
 	public void PauseStopsTheClockAndResumeFetchesTheTimeAgain()
 	{
-		StartMain();
-		RunUntil(() => Main.serverTime.Length > 0);
+		// A pause and resume before the first reply: both replies arrive, one clock ticks.
+		StartMain(false);
+		Player.Pause(true);
+		Player.Pause(false);
+		Player.Step();
+		DateTime fetched = DateTime.Parse(Main.serverTime);
+		Player.Run(3f);
+		Assert.InRange((DateTime.Parse(Main.serverTime) - fetched).TotalSeconds, 2, 4);
 		int requests = server.TimeRequests;
 
 		Player.Pause(true);

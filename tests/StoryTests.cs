@@ -107,15 +107,19 @@ public class StoryTests : GameTest
 		Prefs.setPrefsBoolean(Prefs.ONEC_PLAY + 0, true);
 		Play();
 		Assert.True(scene.play.btn_skip.gameObject.activeSelf);
+		scene.Press("btn_next");
 		scene.Press("btn_skip");
 		Assert.Equal("어디에 앉지?", Mes);
+		// A choice adds to the points gathered before it, as a date's hearts leave them.
+		game_play_script.hsertScore = 5;
 		scene.Choose(2);
-		Assert.Equal(0, game_play_script.hsertScore);
+		Assert.Equal(5, game_play_script.hsertScore);
 		Assert.False(scene.play.heart.activeSelf);
 		Player.Run(0.5f);
 		Assert.Equal("창가가 좋겠다.", Mes);
 		Assert.Equal("한지우", scene.play.label_name.text);
 		scene.Press("btn_skip");
+		Assert.Equal(5, Prefs.getPrefsInt(Prefs.CHARM_SCORE));
 		Assert.Equal(2, Prefs.getPrefsInt(Prefs.PLAY_DAY));
 		Assert.Equal(Main.SCENELIST.scene_home, main.cur_scene);
 	}
