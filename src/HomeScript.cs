@@ -683,13 +683,13 @@ public class HomeScript :  MonoSingleton<HomeScript> {
 		character_men.GetComponent<characterMenScript>().characterStyleChange(itemType, itemIndex, 0);
 	}
 	
-	public void animationEnd(GameObject gameObject) {
-		if("sp_ment_box".Equals(gameObject.name)) {
+	public void animationEnd(GameObject _gameObject) {
+		if("sp_ment_box".Equals(_gameObject.name)) {
 			Prefs.setPrefsBoolean(Prefs.TUTORIAL_HOME, true);
 			startAnimation();
-		}else if("sp_charm_box".Equals(gameObject.name)) {
+		}else if("sp_charm_box".Equals(_gameObject.name)) {
 			charmSetting();
-		}else if("black_shdow".Equals(gameObject.name)) {
+		}else if("black_shdow".Equals(_gameObject.name)) {
 			black_shodow.SetActive(false);
 		}
 	}

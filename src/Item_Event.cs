@@ -28,19 +28,19 @@ public class Item_Event : EventManager
 			{
 				return;
 			}
-			int num = 0;
+			int itemNo = 0;
 			// Hair items are indexed by the hair slot being browsed, while outfits and answer
 			// sheets are indexed by the played character.
 			if(type == 1)
 			{
 				//선물이 머리인 경우
-				num = nowHairItemNo;
+				itemNo = nowHairItemNo;
 			}
 			else
 			{
-				num = girlNo;
+				itemNo = girlNo;
 			}
-			itemBuy(type, num);
+			itemBuy(type, itemNo);
 		}
 		else if(gui.name.Equals("arrow_left"))
 		{

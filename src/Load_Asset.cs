@@ -75,8 +75,8 @@ public class Load_Asset : MonoBehaviour {
 		}
 	}
 
-	void assetVersionCheck(string url, int version, bool flag){
-		changeBg(flag);
+	void assetVersionCheck(string url, int version, bool cached){
+		changeBg(cached);
 		// AssetBundleManager 관리 클래스 초기화
 		AssetBundleManager.initManager (progressBar);
 		
@@ -123,8 +123,8 @@ public class Load_Asset : MonoBehaviour {
 		StartCoroutine(LodingBar());
 	}
 	
-	void changeBg(bool flag){
-		if(flag){
+	void changeBg(bool cached){
+		if(cached){
 			imgBg.SetActive(false);
 			blackBg.SetActive(true);
 			progressBarObj.SetActive(false);
@@ -141,11 +141,11 @@ public class Load_Asset : MonoBehaviour {
 	IEnumerator LodingBar()
 	{
 		title.text = "[000000]로딩중...[-]";
-		float ttt = 0.6f;
+		float fillSpeed = 0.6f;
 		progressBar.value = 0.0f;
 		while (true) {
 			float bar = progressBar.value;
-			bar += ttt * Time.deltaTime;
+			bar += fillSpeed * Time.deltaTime;
 			bar = (bar >= 1.0f) ? 1.0f : bar;
 			
 			if(bar >= 1.0f){

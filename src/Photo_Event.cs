@@ -46,41 +46,41 @@ public class Photo_Event : EventManager
 				return;
 			}
 			string title = string.Empty;
-			int num = 0;
+			int contentNo = 0;
 			float distance = 0;
 			
 			if (gui.name.Equals ("folder1")) 
 			{
 				//셀카
 				title = "셀카 모음";
-				num = 0;
+				contentNo = 0;
 				distance = 265.0f;
 			} 
 			else if (gui.name.Equals ("folder2")) 
 			{
 				//데이트
 				title = "데이트";
-				num = 1;
+				contentNo = 1;
 				distance = 80.0f;
 			} 
 			else if (gui.name.Equals ("folder3")) 
 			{
 				//해피엔딩
 				title = "해피엔딩";
-				num = 2;
+				contentNo = 2;
 				distance = -100.0f;
 			}
 			else if (gui.name.Equals ("folder4")) 
 			{
 				//비키니
 				title = "바캉스";
-				num = 3;
+				contentNo = 3;
 				distance = -280.0f;
 			}
 				
 			// Each folder moves the arrow to its own y position; x stays fixed.
 			Vector3 vec = new Vector3(-102.0f,distance,0.0f);
-			StartCoroutine(MoveStart(vec,  num, title));
+			StartCoroutine(MoveStart(vec,  contentNo, title));
 			
 		} 
 		else if (gui.name.IndexOf ("self_") >= 0 || gui.name.IndexOf ("date_") >= 0 || gui.name.IndexOf ("ending_") >= 0 || gui.name.IndexOf ("bikini_") >= 0) 
@@ -209,25 +209,25 @@ public class Photo_Event : EventManager
 		// clickFlag blocks other folder clicks until the arrow arrives.
 		clickFlag = true;
 
-		Vector3 playerVec = arrow.transform.localPosition;
-		float fff = 0.0f;
+		Vector3 startVec = arrow.transform.localPosition;
+		float progress = 0.0f;
 		
 		while(true)
 		{
-			fff += 5.0f * Time.deltaTime;
+			progress += 5.0f * Time.deltaTime;
 			
-			// The loop ends on an exact match, or on the step after Lerp reached fff 1, since
+			// The loop ends on an exact match, or on the step after Lerp reached progress 1, since
 			// start + (target - start) can miss the target by a rounding step.
-			if(arrow.transform.localPosition.y == vec.y || fff > 1.0f)
+			if(arrow.transform.localPosition.y == vec.y || progress > 1.0f)
 			{
 				clickFlag = false;
 				titleTxt.text = title;
 				changeContents(contentNo);
-				fff = 0.0f;
+				progress = 0.0f;
 				yield break;
 			}
 
-			arrow.transform.localPosition = Vector3.Lerp(playerVec, vec, fff );
+			arrow.transform.localPosition = Vector3.Lerp(startVec, vec, progress );
 
 			yield return new WaitForSeconds (0.001f);
 		}

@@ -113,9 +113,9 @@ public class Popup_Bikini_Event : EventManager {
 		checkOpenBtn();
 	}
 
-	private void bikiniEquipAndRelease(int girlNo, bool flag){
+	private void bikiniEquipAndRelease(int girlNo, bool equip){
 		string temp = Strings.sbBuilder().AppendFormat("{0}_{1}", Prefs.GIRL_BIKINI_ON, girlNo).ToString();
-		Prefs.setPrefsBoolean(temp, flag);
+		Prefs.setPrefsBoolean(temp, equip);
 		checkOpenBtn();
 		// Only during play is the character redrawn with the new swimsuit.
 		if(MonoSingleton<game_play_script>.Instance != null)

@@ -298,15 +298,15 @@ public class Talk_Event : EventManager {
                 break;
             }
             // The popup passes the clicked event button back as caller.
-            GameObject gameObject = caller as GameObject;
-            gifticonMessage (gameObject);
+            GameObject eventButton = caller as GameObject;
+            gifticonMessage (eventButton);
         }
     }
 
     private void noBuyGifticon(bool bOK, object caller) {
         if(bOK) {
-            GameObject gameObject = caller as GameObject;
-            gifticonMessage (gameObject);
+            GameObject eventButton = caller as GameObject;
+            gifticonMessage (eventButton);
         }
     }
 

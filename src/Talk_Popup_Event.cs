@@ -64,9 +64,9 @@ public class Talk_Popup_Event : EventManager
 	{
 		string talkMessage = string.Empty;
 		
-		// Upper bound is exclusive, so num is 0, 1 or 2; each greeting list must hold at least
+		// Upper bound is exclusive, so messageNo is 0, 1 or 2; each greeting list must hold at least
 		// three entries.
-		int num = Main.random.Next (0, 3);
+		int messageNo = Main.random.Next (0, 3);
 
 		// Locked slots show a placeholder name and "..." and keep the shadow active, so tapping
 		// them opens the error message instead.
@@ -81,7 +81,7 @@ public class Talk_Popup_Event : EventManager
 			talkList [girlNo].transform.Find ("profile").GetComponent<UISprite> ().spriteName = "profile_all_" + (girlNo + 1);
 			talkList [girlNo].transform.Find ("profile").Find ("lock").gameObject.SetActive (false);
 			talkList [girlNo].transform.Find ("name").GetComponent<UILabel> ().text = ClassSingleton<StringDatas>.Instance.GIRL_CHARACTER_NAME[girlNo];
-			talkMessage = ClassSingleton<StringDatas>.Instance.TALK_STATE_MESSAGE_POSSIBLE[girlNo][num];
+			talkMessage = ClassSingleton<StringDatas>.Instance.TALK_STATE_MESSAGE_POSSIBLE[girlNo][messageNo];
 			talkList [girlNo].transform.Find ("shdow").gameObject.SetActive (false);
 			talkList [girlNo].transform.Find ("balloon").Find ("txt").GetComponent<UILabel> ().text = talkMessage;
 		}

@@ -111,8 +111,8 @@ public class TransferScript : MonoBehaviour {
         // flag as they were.
         if (prefsGold < Strings.TRANSFER_OPEN[mClick_number])
         {
-            string text2 = "골드가 부족합니다.";
-            Popup.Instance.OpenPopUP("notice", text2, Main.Instance.goldFailOpenOfferwall, null);
+            string msg = "골드가 부족합니다.";
+            Popup.Instance.OpenPopUP("notice", msg, Main.Instance.goldFailOpenOfferwall, null);
 
             return;
         }

@@ -358,9 +358,9 @@ public class game_play_script : MonoSingleton<game_play_script>
 		openIllust(false);
 	}
 
-	void openIllust(bool flag)
+	void openIllust(bool ending)
 	{
-		if(flag)
+		if(ending)
 		{
 			TweenAlpha _tweenAlpha = ClassSingleton<TweenScript>.Instance.setTweenAlpha(object_illust , 0f, 1.5f , 0f , 1f);
 			EventDelegate _eventDelegate = ClassSingleton<TweenScript>.Instance.setEventDelegate(object_illust , gameObject.GetComponent<game_play_script>() , "animationEnd2");
@@ -462,7 +462,7 @@ public class game_play_script : MonoSingleton<game_play_script>
 		EventDelegate.Add(_tweenScale.onFinished , _eventDelegate);
 	}
 
-	public void skinshipAnimationEnd(GameObject gameObject)
+	public void skinshipAnimationEnd(GameObject _gameObject)
 	{
 		ClassSingleton<TweenScript>.Instance.setTweenAlpha(talkBox, 0f, 0.8f, 1f, 0f);
 		
@@ -752,32 +752,32 @@ public class game_play_script : MonoSingleton<game_play_script>
 
 	bool checkBikiniFlag(int girlNo)
 	{
-		bool flag = false;
+		bool bikiniOn = false;
 
 		// During the summer special date, every girl is treated as wearing the bikini, whatever
 		// the stored per-girl key says.
 		if(bikiniSpecialDateFlag)
 		{
-			flag = true;
+			bikiniOn = true;
 		}
 		else
 		{
 			string key = Strings.sbBuilder().AppendFormat ("{0}_{1}", Prefs.GIRL_BIKINI_ON, girlNo).ToString ();
 			
 			if (Prefs.getPrefsBoolean (key)) {
-				flag = true;
+				bikiniOn = true;
 			} else {
-				flag = false;
+				bikiniOn = false;
 			}
 		}
 		
 		// Even with a bikini set, a special date always shows the normal outfit.
-		if(flag && specialDateFlag)
+		if(bikiniOn && specialDateFlag)
 		{
-			flag = false;
+			bikiniOn = false;
 		}
 		
-		return flag;
+		return bikiniOn;
 	}
 	
 	string getProfileName(string name)
@@ -967,12 +967,12 @@ public class game_play_script : MonoSingleton<game_play_script>
 			string[] arrayText = spriteName.Split('_');
 
 
-			PhotoData getPhotoData = new PhotoData();
+			PhotoData photoData = new PhotoData();
 
-			getPhotoData.groupNo = findPhotoGroup(arrayText[1]); // date or ending or self
-			getPhotoData.girlNo = int.Parse(arrayText[2]);
-			getPhotoData.have = 1;
-			ClassSingleton<DataPaser>.Instance.setPhotoData(getPhotoData);
+			photoData.groupNo = findPhotoGroup(arrayText[1]); // date or ending or self
+			photoData.girlNo = int.Parse(arrayText[2]);
+			photoData.have = 1;
+			ClassSingleton<DataPaser>.Instance.setPhotoData(photoData);
 
 			TweenAlpha _tweenAlpha = ClassSingleton<TweenScript>.Instance.setTweenAlpha(object_illust , 0.1f, 1.5f , 1f , 0f);
 			EventDelegate _eventDelegate = ClassSingleton<TweenScript>.Instance.setEventDelegate(object_illust , gameObject.GetComponent<game_play_script>() , "animationEnd");

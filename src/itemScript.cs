@@ -291,8 +291,8 @@ public class itemScript : MonoBehaviour {
         // opens the offerwall popup.
         if (Prefs.getPrefsGold() < Strings.MEN_ITME_GOLD[mItemType][itemIndex])
         {
-            string text2 = "골드가 부족합니다.";
-            Popup.Instance.OpenPopUP("notice", text2, Main.Instance.goldFailOpenOfferwall, null);
+            string msg = "골드가 부족합니다.";
+            Popup.Instance.OpenPopUP("notice", msg, Main.Instance.goldFailOpenOfferwall, null);
 
             return;
         }
