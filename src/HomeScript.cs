@@ -185,9 +185,9 @@ public class HomeScript :  MonoSingleton<HomeScript> {
 				trip_event = true;
 			}
 		}
-		// On days in SATURDAY_LIST the interim check opens, unless uniform top and bottom
-		// (MEN_ITEM slots 0 and 1) are both owned for this girl. Girl 0 never gets it.
-		if(girlNo > 0 && findFriday() && !checkSaveItem()) {
+		// On days in SATURDAY_LIST the interim check opens, unless this girl's uniform (MEN_ITEM
+		// type 0) and the hair of the same number (type 1) are both owned. Girl 0 never gets it.
+		if(girlNo > 0 && findSaturday() && !checkSaveItem()) {
 			iGoSingleTone<Popup>.Instance.OpenPopUP("interimCheck", null);
 		}
 		
@@ -223,16 +223,16 @@ public class HomeScript :  MonoSingleton<HomeScript> {
 
 	private bool checkSaveItem() {
 		bool showFlag = false;
-		string topName = Strings.sbBuilder().AppendFormat("{0}_{1}_{2}", Prefs.MEN_ITEM, 0, girlNo).ToString();
-		string bomName = Strings.sbBuilder().AppendFormat("{0}_{1}_{2}", Prefs.MEN_ITEM, 1, girlNo).ToString();
-		if(Prefs.getPrefsBoolean(bomName) && Prefs.getPrefsBoolean(topName)) {
+		string clothesName = Strings.sbBuilder().AppendFormat("{0}_{1}_{2}", Prefs.MEN_ITEM, 0, girlNo).ToString();
+		string hairName = Strings.sbBuilder().AppendFormat("{0}_{1}_{2}", Prefs.MEN_ITEM, 1, girlNo).ToString();
+		if(Prefs.getPrefsBoolean(hairName) && Prefs.getPrefsBoolean(clothesName)) {
 			showFlag = true;
 		}
 
 		return showFlag;
 	}
 
-	private bool findFriday() {
+	private bool findSaturday() {
 		for(int i = 0; i < Strings.SATURDAY_LIST.Length; i++) {
 			if(Strings.SATURDAY_LIST[i] == mPlayDay) {
 				return true;
