@@ -378,16 +378,12 @@ public class HomeScript :  MonoSingleton<HomeScript> {
 				if(mRight_btn_AniIndex == 0) {
 					GameObject tempBox = tempGrid.transform.Find("btn_home").GetComponent<UISprite>().gameObject;
 					tempBox.SetActive(true);
-					float formY;
-					Vector3 tempY = tempBox.transform.localPosition;
-					formY =  tempY.y;
+					float formY = tempBox.transform.localPosition.y;
 					btnAnimation(tempBox, formY);
 				}else if( mRight_btn_AniIndex == 1) {
 					GameObject tempBox = tempGrid.transform.Find("btn_trip").GetComponent<UISprite>().gameObject;
 					tempBox.SetActive(true);
-					float formY;
-					Vector3 tempY = tempBox.transform.localPosition;
-					formY =  tempY.y;
+					float formY = tempBox.transform.localPosition.y;
 					btnAnimation(tempBox, formY);
 				}
 			}else {
@@ -431,9 +427,7 @@ public class HomeScript :  MonoSingleton<HomeScript> {
 		// with a slider target of 0.65. Totals above 200 give a percentage over 100.
 		float charmPercent = charmScore/200f * 100;
 		charmSlider = charmPercent/100f;
-		string tempStr = Strings.sbBuilder().AppendFormat("{0}", charmPercent).ToString();
-		
-		label_charm_persent.text = tempStr;
+		label_charm_persent.text = Strings.sbBuilder().AppendFormat("{0}", charmPercent).ToString();
 		StartCoroutine(progressBarPlus());
 	}
 

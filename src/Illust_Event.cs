@@ -62,7 +62,7 @@ public class Illust_Event : EventManager
 		// Next(1,4) gives 1 to 3, one of three voice variants for the touched point.
 		int numberRandom = Main.random.Next (1,4);
 
-		string soundKey = string.Format("girl{0}_date_{1}_sound_{2}", girlNo, touchPoint, numberRandom).ToString();
+		string soundKey = string.Format("girl{0}_date_{1}_sound_{2}", girlNo, touchPoint, numberRandom);
 		MonoSingleton<Main>.Instance.playEffect(soundKey);
 	}
 

@@ -116,7 +116,7 @@ public class Item_Event : EventManager
 	private int checkHaveHairItem(){
 		int hairNo = 0;
 		for(int i=0;i<5;i++){
-			string key = string.Format("{0}_{1}_{2}", Prefs.MEN_ITEM, 1, i).ToString();
+			string key = string.Format("{0}_{1}_{2}", Prefs.MEN_ITEM, 1, i);
 			if(Prefs.getPrefsBoolean(key) == true){
 				if(i == 4){
 					hairItemBtnFlag = true;
@@ -152,7 +152,7 @@ public class Item_Event : EventManager
 			
 			case 1:
 			item = hairObject;
-			itemEx = string.Format("{0}{1}{2}","호감도 ", Strings.HARI_CHARM_POINT2[ girlNo ],"% UP").ToString();
+			itemEx = string.Format("{0}{1}{2}","호감도 ", Strings.HARI_CHARM_POINT2[ girlNo ],"% UP");
 			break;
 			
 			case 2:
@@ -172,10 +172,10 @@ public class Item_Event : EventManager
 			buyBtnName = "입어보기";
 		}
 
-		string key = string.Format ("btn_buy_{0}", type).ToString ();
+		string key = string.Format ("btn_buy_{0}", type);
 		item.transform.Find("btnGroup").Find( key ).Find("Label_item_gold").GetComponent<UILabel>().text = buyBtnName;
 		
-		string keyStr = string.Format("{0}_{1}_{2}", Prefs.MEN_ITEM, type,girlNo).ToString();
+		string keyStr = string.Format("{0}_{1}_{2}", Prefs.MEN_ITEM, type,girlNo);
 		
 		// Owned outfits and hair show lock1 (equip) when not worn and lock2 when this index is the
 		// one worn; answer sheets only toggle between buy and lock2.
@@ -249,7 +249,7 @@ public class Item_Event : EventManager
 				break;
 		}
 		
-		string purchasingKey = string.Format("{0}_{1}_{2}", Prefs.MEN_ITEM, type, girlNo).ToString();
+		string purchasingKey = string.Format("{0}_{1}_{2}", Prefs.MEN_ITEM, type, girlNo);
 		Prefs.setPrefsBoolean (purchasingKey, true);
 		
 		// Outfits and hair are worn at once after purchase; answer sheets only refresh the
@@ -285,7 +285,7 @@ public class Item_Event : EventManager
 			}
 		}
 
-		string equipStatus = string.Format("{0}_{1}", Prefs.MEN_ITEM_ON, type).ToString();
+		string equipStatus = string.Format("{0}_{1}", Prefs.MEN_ITEM_ON, type);
 		
 		Prefs.setPrefsInt(equipStatus, girlNo);
 		

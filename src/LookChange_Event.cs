@@ -34,7 +34,7 @@ public class LookChange_Event : EventManager
 
 		// A tab is clickable only once its TRANSFER_OPEN key is set.
 		for(int i=0;i<tabs.Length;i++){
-			string key = string.Format("{0}{1}", Prefs.TRANSFER_OPEN, i).ToString();
+			string key = string.Format("{0}{1}", Prefs.TRANSFER_OPEN, i);
 			if(Prefs.getPrefsBoolean(key)){
 				tabs[i].GetComponent<BoxCollider2D>().enabled = true;
 			}else{

@@ -338,8 +338,7 @@ public class Main : MonoSingleton<Main>
 			return;
 		}
 
-		string _serverTime 					        = jsonItem["servertime"].str;
-		serverTime = _serverTime;
+		serverTime = jsonItem["servertime"].str;
 
 		// Ticks once a second and adds one second to serverTime by parsing and reformatting, so
 		// the string keeps the same format. A clock from an earlier reply stops first, so two

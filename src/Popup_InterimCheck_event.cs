@@ -24,7 +24,7 @@ public class Popup_InterimCheck_Event : EventManager {
 	 */
 	private void OnEnable() {
 		if(GameObject.Find("scene_home") != null) {
-			itemEvent = (Item_Event)GameObject.Find("scene_home").transform.Find("UI Root").Find("Camera").Find("object_home").GetComponent<Item_Event>();
+			itemEvent = GameObject.Find("scene_home").transform.Find("UI Root").Find("Camera").Find("object_home").GetComponent<Item_Event>();
 		}
 		btnOpenCheck();
 	}
@@ -34,8 +34,7 @@ public class Popup_InterimCheck_Event : EventManager {
 	 * 버튼을 확인합니다.
 	 */
 	private void btnOpenCheck() {
-		int tempGirlNo = Prefs.getPrefsInt(Prefs.PLAY_CHARACTER_NUMBER);
-		mGirlNo = tempGirlNo;
+		mGirlNo = Prefs.getPrefsInt(Prefs.PLAY_CHARACTER_NUMBER);
 		// PLAY_CHARACTER_NUMBER starts at 1 and indexes items from 0, so a value of 0 or one above
 		// items.Length would be out of range.
 		GameObject tempObj = items[mGirlNo-1];

@@ -573,7 +573,7 @@ public class Talk_Event : EventManager {
 
         talkBasePositionY -= revisionTalkSizeY;
 
-        GameObject talkObject = Instantiate (talk) as GameObject;
+        GameObject talkObject = Instantiate (talk);
         talkObject.transform.parent = talkBase.transform;
         talkObject.transform.localPosition = new Vector3(0f, talkBasePositionY, 0f);
         talkObject.transform.localScale = new Vector3(1f, 1f, 1f);

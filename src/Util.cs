@@ -87,7 +87,7 @@ public class Util : MonoBehaviour {
         if (width != CurScreen_width || height != CurScreen_height) {
             CurScreen_width = width;
             CurScreen_height = height;
-            SCREENRATE = new Vector2((float)width / MAX_SCREENSIZE.x, (float)height / MAX_SCREENSIZE.y);
+            SCREENRATE = new Vector2(width / MAX_SCREENSIZE.x, height / MAX_SCREENSIZE.y);
            
         }
         if (SCREENRATE.x != 1 || SCREENRATE.y != 1) {
@@ -123,7 +123,7 @@ public class Util : MonoBehaviour {
 	//Color 값을 0~255 에서 0~1형태의 스케일로 변경해서 리턴
 	public static Color Convert_Color(int r , int g, int b)
 	{
-		return new Color( (float)r/255.0f , (float)g/255.0f , (float)b/255.0f ,1 );
+		return new Color( r/255.0f , g/255.0f , b/255.0f ,1 );
 	}	
 
 	//현재 초를 리턴

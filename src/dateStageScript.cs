@@ -391,14 +391,12 @@ public class dateStageScript : MonoBehaviour
             _gameObject = hearts[0];
         }
         _gameObject.SetActive(true);
-        Vector3 dummyVec = _gameObject.transform.localPosition;
-
-        dummyVec = _gameObject.transform.localPosition;
+        Vector3 startPosition = _gameObject.transform.localPosition;
         // The heart rises 30 units over 1 second while fading from 1 to 0 over 1.2 seconds, so it
         // is invisible by the time it stops.
         Vector3 endPosition = new Vector3(_gameObject.transform.localPosition.x, _gameObject.transform.localPosition.y + 30, 0);
 
-        ClassSingleton<TweenScript>.Instance.setTweenPosition(_gameObject, 0, 1f, dummyVec, endPosition);
+        ClassSingleton<TweenScript>.Instance.setTweenPosition(_gameObject, 0, 1f, startPosition, endPosition);
         TweenAlpha alpha = ClassSingleton<TweenScript>.Instance.setTweenAlpha(_gameObject, 0, 1.2f, 1, 0);
         EventDelegate eventDelegaet = ClassSingleton<TweenScript>.Instance.setEventDelegate(_gameObject, this, "animationEnd");
         // DateStart runs from the fade's finish callback, not the position tween, because the fade

@@ -1000,7 +1000,7 @@ public class game_play_script : MonoSingleton<game_play_script>
 	int findPhotoGroup(string title)
 	{
 		// A title that is not recognised gives group 0.
-		int groupNo = 0;;
+		int groupNo = 0;
 		
 		if("self".Equals(title))
 			groupNo = 1;

@@ -50,8 +50,7 @@ public class itemScript : MonoBehaviour {
         uiLabel_itemName.text = ClassSingleton<StringDatas>.Instance.MEN_ITEM_NAME[itemType][itemIndex];
         uiSp_item_icon.spriteName = ImgDatas.MEN_ITEM_LIST[itemType][itemIndex];
         // Formatting with string.Empty first just turns the price number into text.
-        string ss = Strings.sbBuilder().AppendFormat("{0}{1}", string.Empty, Strings.MEN_ITME_GOLD[itemType][itemIndex]).ToString();
-        uiLabel_Item_gold.text = ss;
+        uiLabel_Item_gold.text = Strings.sbBuilder().AppendFormat("{0}{1}", string.Empty, Strings.MEN_ITME_GOLD[itemType][itemIndex]).ToString();
 
         if (itemType == 2)
         {
@@ -61,8 +60,7 @@ public class itemScript : MonoBehaviour {
         {
             // Hair rows show their charm points here; clothes rows get their text in
             // itemDataSetting.
-            string ss2 = Strings.sbBuilder().AppendFormat("{0}{1}{2}", "호감도 ", Strings.HARI_CHARM_POINT[itemIndex], "% UP").ToString();
-            uiLabel_Item_ex.text = ss2;
+            uiLabel_Item_ex.text = Strings.sbBuilder().AppendFormat("{0}{1}{2}", "호감도 ", Strings.HARI_CHARM_POINT[itemIndex], "% UP").ToString();
         }
     }
 
@@ -115,8 +113,7 @@ public class itemScript : MonoBehaviour {
             {
                 UISprite uiTemp = go_item_box.GetComponent<UISprite>();
                 uiTemp.spriteName = "bg_item_p4_2"; // 황금색의 추천문구
-                string ss = Strings.sbBuilder().AppendFormat("{0}{1}{2}", "호감도 ", Strings.CLOTHES_CHARM, " UP").ToString();
-                uiLabel_Item_ex.text = ss;
+                uiLabel_Item_ex.text = Strings.sbBuilder().AppendFormat("{0}{1}{2}", "호감도 ", Strings.CLOTHES_CHARM, " UP").ToString();
             }
             // 플레이중인 여자캐릭터 와 다르다 면
             else
@@ -191,7 +188,6 @@ public class itemScript : MonoBehaviour {
 		// hair charm only at purchase.
 		int charmScore = Prefs.getPrefsInt(Prefs.LOOK_CHARM_SCORE);
 		int itemON;
-		int before_itemON;
 		int totalScore;
 
 		if (type == 0)
