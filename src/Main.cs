@@ -332,9 +332,9 @@ public class Main : MonoSingleton<Main>
         WWWNetwork.Instance.MsgCode 			= int.Parse(WWWNetwork.Instance.GetJsonField(json,"msgcode"));
 		WWWNetwork.Instance.Msg 				= WWWNetwork.Instance.GetJsonField(json,"msg");
 
-        // 10000 is the only success code; any other code leaves serverTime and the clock
+        // successed is the only success code; any other code leaves serverTime and the clock
         // unchanged.
-        if(WWWNetwork.Instance.MsgCode != 10000){
+        if(WWWNetwork.Instance.MsgCode != (int)WWWNetwork.MSGCODE.successed){
 			return;
 		}
 
