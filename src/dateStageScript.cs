@@ -26,7 +26,7 @@ public class dateStageScript : MonoBehaviour
     private int mClick_number;
     private int mCharacterNumber;
     public GameObject playScript;
-    private bool specialDateFalg = false, specialDateFalg2 = false;
+    private bool specialDateFalg = false, specialDateClearFlag = false;
     // 특별한 데이트
 
     public GameObject btn_bikini;
@@ -139,7 +139,7 @@ public class dateStageScript : MonoBehaviour
                 //special - girl만 체크
                 if (Strings.DATE_SPECIAL_LIST[mCharacterNumber] == i)
                 {
-                    specialDateFalg2 = true;
+                    specialDateClearFlag = true;
                 }
             }
             else
@@ -206,7 +206,7 @@ public class dateStageScript : MonoBehaviour
 
             // Once the special date is cleared, lock overlays stop blocking and the click falls
             // through to the normal path as a click on the place under the overlay.
-            if (specialDateFalg2==false)
+            if (specialDateClearFlag==false)
             {
                 // 0 ~ 4
                 int index = int.Parse(_button.transform.parent.name.Substring(_button.transform.parent.name.Length - 1, 1)) - 1;
